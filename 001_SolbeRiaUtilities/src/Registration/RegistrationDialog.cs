@@ -504,7 +504,7 @@ namespace SolbeRia.Utilities.Registration
                   String sMsg = String.Format(Strings.FMT_UNABLE_TO_LOAD_FILE, sPasswordFile);
                   MessageBox.Show(sMsg, Strings.ERROR, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                }
-               else if (SettingsUtils.CheckFile(sPasswordFile, ref iKey, out tsLeft) == SettingsUtils.ERROR.OK)
+               else if (SettingsUtils.CheckFile(sPasswordFile, ref iKey, out tsLeft) == SettingsUtils.LRT_Error.OK)
                {
                   String sDest = Path.GetDirectoryName(Application.ExecutablePath) + Path.DirectorySeparatorChar +
                      SettingsUtils.PasswordFile;
@@ -540,7 +540,7 @@ namespace SolbeRia.Utilities.Registration
                // catch reports that as an invalid license.
                iKey = new SettingsUtils.LRT_Number(UInt32.Parse(txtLicNum1.Text), UInt32.Parse(txtLicNum2.Text));
 
-               if (SettingsUtils.CheckKey(iKey, out tsLeft) == SettingsUtils.ERROR.OK)
+               if (SettingsUtils.CheckKey(iKey, out tsLeft) == SettingsUtils.LRT_Error.OK)
                {
                   // The key is stored only after CheckKey returns OK, and the dialog is then
                   // refreshed from the stored state.

@@ -280,6 +280,17 @@ namespace SolbeRia.Utilities.Resources
 		}
 		
 		/// <summary>
+		///   Looks up a localized string similar to A newer version is available.
+		/// </summary>
+		internal static string CAP_NEWER_VERSION_AVAILABLE
+		{
+			get
+			{
+				return ResourceManager.GetString("CAP_NEWER_VERSION_AVAILABLE", resourceCulture);
+			}
+		}
+		
+		/// <summary>
 		///   Looks up a localized string similar to Serial:.
 		/// </summary>
 		internal static string CAP_SERIAL
@@ -287,6 +298,28 @@ namespace SolbeRia.Utilities.Resources
 			get
 			{
 				return ResourceManager.GetString("CAP_SERIAL", resourceCulture);
+			}
+		}
+		
+		/// <summary>
+		///   Looks up a localized string similar to Unknown version.
+		/// </summary>
+		internal static string CAP_UNKNOWN_VERSION
+		{
+			get
+			{
+				return ResourceManager.GetString("CAP_UNKNOWN_VERSION", resourceCulture);
+			}
+		}
+		
+		/// <summary>
+		///   Looks up a localized string similar to Your version is up to date.
+		/// </summary>
+		internal static string CAP_VERSION_UP_TO_DATE
+		{
+			get
+			{
+				return ResourceManager.GetString("CAP_VERSION_UP_TO_DATE", resourceCulture);
 			}
 		}
 		

@@ -34,7 +34,9 @@ namespace SolbeRia.Utilities.UI
 			// The following two calls will return the menu items' Click event handlers
 			PropertyInfo property = typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic);
 			System.ComponentModel.EventHandlerList eventHandlers = (System.ComponentModel.EventHandlerList)property.GetValue(item, null);
-			FieldInfo fieldInfo = typeof(ToolStripItem).GetField("EventClick", BindingFlags.Static | BindingFlags.NonPublic);
+			// The key is named EventClick in .NET Framework and ClickEvent in Mono.
+			FieldInfo fieldInfo = typeof(ToolStripItem).GetField("EventClick", BindingFlags.Static | BindingFlags.NonPublic)
+				?? typeof(ToolStripItem).GetField("ClickEvent", BindingFlags.Static | BindingFlags.NonPublic);
 			object eventClick = fieldInfo.GetValue(null);
 
 			ToolStripMenuItem clone = new ToolStripMenuItem(item.Text, item.Image, (EventHandler)eventHandlers[eventClick]);
