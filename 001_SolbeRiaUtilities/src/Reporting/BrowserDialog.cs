@@ -1,24 +1,40 @@
+using System;
+using System.Net;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace SolbeRia.Utilities.Reporting
 {
 	/// <summary>
-	/// Shows a web page, such as the version history that UpdateDialog opens.
+	/// Shows the text of a web page, such as the version history that UpdateDialog opens.
 	/// </summary>
 	public class BrowserDialog : Form
 	{
-		private WebBrowser webBrowser;
+		private TextBox textBoxPage;
 
 		public BrowserDialog(string url)
 		{
-			webBrowser = new WebBrowser();
-			webBrowser.Dock = DockStyle.Fill;
-			Controls.Add(webBrowser);
-			ClientSize = new System.Drawing.Size(800, 600);
-			StartPosition = FormStartPosition.CenterParent;
-			Text = url;
 			Url = url;
-			webBrowser.Navigate(url);
+			Text = url;
+			ClientSize = new System.Drawing.Size(640, 480);
+			StartPosition = FormStartPosition.CenterParent;
+			textBoxPage = new TextBox();
+			textBoxPage.Name = "textBoxPage";
+			textBoxPage.Multiline = true;
+			textBoxPage.ReadOnly = true;
+			textBoxPage.ScrollBars = ScrollBars.Both;
+			textBoxPage.Dock = DockStyle.Fill;
+			Controls.Add(textBoxPage);
+			try
+			{
+				string page = new WebClient().DownloadString(url);
+				// Tags are dropped, so that the page reads as text.
+				textBoxPage.Text = Regex.Replace(page, "<[^>]*>", "").Replace("\r\n", "\n").Replace("\n", Environment.NewLine).Trim();
+			}
+			catch (Exception e)
+			{
+				textBoxPage.Text = e.Message;
+			}
 		}
 
 		/// <summary>

@@ -171,7 +171,7 @@ namespace SolbeRia.Utilities.Reporting {
     /// </summary>
     /// <param name="key"></param>
     public static bool EnableMessage( string key ) {
-      return DisabledMessages.Remove( key );
+      return DisabledMessageDictionary.Remove( key );
     }
 
     private void InitializeMessageBox( string key, string text, string caption, MessageBoxIcon icon ) {

@@ -69,8 +69,8 @@ namespace SolbeRia.Utilities.Reporting
     {
       pictureBox.Image = SystemIcons.Error.ToBitmap ();
 
-      downBmp = new Bitmap(typeof(Form), "down.bmp");
-      upBmp   = new Bitmap(typeof(Form), "up.bmp");
+      downBmp = new Bitmap(typeof(ExceptionForm), "down.bmp");
+      upBmp   = new Bitmap(typeof(ExceptionForm), "up.bmp");
       downBmp.MakeTransparent();
       upBmp.MakeTransparent();
 
