@@ -154,7 +154,7 @@ namespace SolbeRia.Tests
         /// <summary>
         /// Runs in the domain that the test above starts with this assembly as its program.
         /// </summary>
-        public static void UpdateScenario(string baseUrl, string served, bool newer, string message)
+        internal static void UpdateScenario(string baseUrl, string served, bool newer, string message)
         {
             CaptionManager.LocalizationHandler = key => key == "BUTTON_BROWSE" ? "Browse history" : null;
             bool? completed = null;
