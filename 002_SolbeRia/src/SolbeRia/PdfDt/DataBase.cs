@@ -89,16 +89,16 @@ namespace SolbeRia.PdfDt
 
                     switch (pdf.CheckPassword(password))
                     {
-                        case EngineEnums.CheckPasswordResult.OK:
+                        case EngineEnums.CheckPasswordResult.Ok:
                             ret = true;
                             break;
 
-                        case EngineEnums.CheckPasswordResult.InvalidPassword:
+                        case EngineEnums.CheckPasswordResult.ConditionFailed:
                             ret = false;
                             _errorText = GxText.errEncryption;
                             break;
 
-                        case EngineEnums.CheckPasswordResult.CannotDecode:
+                        case EngineEnums.CheckPasswordResult.ProgramError:
                         default:
                             ret = false;
                             _errorText = GxText.errEncryptionProg;
@@ -663,7 +663,7 @@ namespace SolbeRia.PdfDt
                     {
                         // Ask if the file shall be overwritten
 
-                        if (oracle.Ask() == TriState.No)
+                        if (oracle.Ask() == Oracle.QREsult.No)
                         {
                             retValue = TriState.No;
                         }

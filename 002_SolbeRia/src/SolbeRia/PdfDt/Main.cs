@@ -530,7 +530,7 @@ namespace SolbeRia.PdfDt
         /// </summary>
         private void buttonInfo_Click(object sender, EventArgs e)
         {
-            new SolbeRia.Utilities.Reporting.AboutDialog2
+            new SolbeRia.Utilities.Reporting.AboutDialog(GxText.GetString)
             {
                 Text = Resources.Strings.CAP_ABOUT + " " + Resources.Strings.PDFDT_PRODUCT_TITLE
             }.ShowDialog();
@@ -3274,13 +3274,13 @@ namespace SolbeRia.PdfDt
                 log.Info("|          PDF Compressor Desktop started          |");
                 log.Info("+--------------------------------------------------+");
                 log.Info(string.Format("Product version {0}", SolbeRia.Utilities.AssemblyUtils.GetEntryAssemblyFileVersion()));
-                PdfDtFactory.EngineType = PdfDtFactory.EngineTypes.Default;
+                PdfDtFactory.EngineType = PdfDtFactory.EngineTypes.DefaultEngine;
                 IPdfDtEngine engine = PdfDtFactory.Engine;
                 log.Debug("PdfDtEngine loaded");
                 EngineEnums.PdfDtLicenseStatus licenseStatus = engine.LicenseStatus;
                 log.Debug(string.Format("PdfDtEngine license status is {0}.", licenseStatus));
                 GxText.InitializeSystemText();
-                PdfDtFactory.EngineType = PdfDtFactory.EngineTypes.Default;
+                PdfDtFactory.EngineType = PdfDtFactory.EngineTypes.DefaultEngine;
                 _language = Properties.Settings.Default.Language;
                 // A stored language sets the UI culture of the current thread, so the resources
                 // loaded afterwards use that language.
@@ -3887,7 +3887,7 @@ namespace SolbeRia.PdfDt
         private void UpdateLicenseStatus()
         {
             EngineEnums.PdfDtLicenseStatus licenseStatus = PdfDtFactory.Engine.LicenseStatus;
-            if (licenseStatus == EngineEnums.PdfDtLicenseStatus.Valid)
+            if (licenseStatus == EngineEnums.PdfDtLicenseStatus.cPDFDT_License_Licensed)
             {
                 buttonLicenseKey.Enabled = false;
                 buttonLicenseKey.Image = Properties.Resources.LicenseValid;

@@ -33,19 +33,19 @@ namespace SolbeRia.PdfDt
             string retval = "";
             switch (CurrentTask)
             {
-                case EngineEnums.PdfDtProcessingStep.None:
+                case EngineEnums.PdfDtProcessingStep.Other:
                     retval = GxText.taskOthers.ToText();
                     break;
-                case EngineEnums.PdfDtProcessingStep.Compression:
+                case EngineEnums.PdfDtProcessingStep.Compress:
                     retval = GxText.taskCompress.ToText();
                     break;
-                case EngineEnums.PdfDtProcessingStep.ReplaceFont:
+                case EngineEnums.PdfDtProcessingStep.OCR:
                     retval = GxText.taskOCR.ToText();
                     break;
-                case EngineEnums.PdfDtProcessingStep.ReadInput:
+                case EngineEnums.PdfDtProcessingStep.Read:
                     retval = GxText.taskRead.ToText();
                     break;
-                case EngineEnums.PdfDtProcessingStep.ExportPDF:
+                case EngineEnums.PdfDtProcessingStep.Write:
                     retval = GxText.taskWrite.ToText();
                     break;
             }
@@ -55,12 +55,12 @@ namespace SolbeRia.PdfDt
 
         public Color CurrentTaskForeColor()
         {
-            return CurrentTask == EngineEnums.PdfDtProcessingStep.ReplaceFont ? Color.White : Color.White;
+            return CurrentTask == EngineEnums.PdfDtProcessingStep.OCR ? Color.White : Color.White;
         }
 
         public Color CurrentTaskBackColor()
         {
-            return CurrentTask == EngineEnums.PdfDtProcessingStep.ReplaceFont ? Color.Gray : Color.Gray;
+            return CurrentTask == EngineEnums.PdfDtProcessingStep.OCR ? Color.Gray : Color.Gray;
         }
 
         public enum EConversionResult
@@ -113,7 +113,7 @@ namespace SolbeRia.PdfDt
             FileStep = 0;
             FileTotalSteps = 0;
             FileTotalCount = 0;
-            CurrentTask = EngineEnums.PdfDtProcessingStep.None;
+            CurrentTask = EngineEnums.PdfDtProcessingStep.Other;
             CompressionGrade = 0;
             OutputFileSize = 0;
             SOutputFileSize = "--";
