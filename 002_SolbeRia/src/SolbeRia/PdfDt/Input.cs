@@ -571,6 +571,11 @@ namespace SolbeRia.PdfDt
                     else
                         Read = false;
                 }
+                catch (PlatformNotSupportedException)
+                {
+                    // Mono has no access control lists: the folder exists, so it counts as readable.
+                    Read = true;
+                }
             }
             return Read;
         }
