@@ -74,11 +74,18 @@ static void base64(FILE *out, const unsigned char *data, size_t size)
     }
 }
 
+/* Reads a file whose Windows path is taken as a path of this system. */
 static unsigned char *read_all(const char *path, size_t *size)
 {
-    FILE *f = path ? fopen(path, "rb") : NULL;
+    char unix_path[4096], *p;
+    FILE *f;
     unsigned char *data;
     long n;
+    if (!path || strlen(path) >= sizeof unix_path) return NULL;
+    strcpy(unix_path, path);
+    for (p = unix_path; *p; p++)
+        if (*p == '\\') *p = '/';
+    f = fopen(unix_path, "rb");
     if (!f) return NULL;
     fseek(f, 0, SEEK_END);
     n = ftell(f);

@@ -3,7 +3,8 @@
  * PdfDtEngineLib declares. It counts pages (the page objects of a PDF, 1 for an image), writes
  * the output as the inputs one after another (no real compression), reports progress through the
  * caller's callbacks, and answers the protection checks with a refusal. Strings come as UTF-16
- * (CharSet.Unicode); error codes are those of PdfDtEngineError.
+ * (CharSet.Unicode), with Windows paths taken as paths of this system; error codes are those of
+ * PdfDtEngineError.
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -35,7 +36,7 @@ typedef int (*FileProgress)(int32_t fileIndex, int32_t step, int32_t totalSteps,
 typedef int (*FileCompletion)(int32_t fileIndex, int32_t errorCode);
 typedef int (*Logger)(int32_t logLevel, const uint16_t *text);
 
-/* UTF-16 to a newly allocated UTF-8 string. */
+/* UTF-16 to a newly allocated UTF-8 string; the backslashes of a Windows path become slashes. */
 static char *utf8(const uint16_t *w)
 {
     size_t n = 0, i = 0;
@@ -53,6 +54,8 @@ static char *utf8(const uint16_t *w)
         else { *p++ = (char)(0xF0 | c >> 18); *p++ = (char)(0x80 | (c >> 12 & 0x3F)); *p++ = (char)(0x80 | (c >> 6 & 0x3F)); *p++ = (char)(0x80 | (c & 0x3F)); }
     }
     *p = 0;
+    for (p = s; *p; p++)
+        if (*p == '\\') *p = '/';
     return s;
 }
 

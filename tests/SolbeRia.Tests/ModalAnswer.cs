@@ -8,7 +8,7 @@ namespace SolbeRia.Tests
     /// <summary>
     /// Answers the modal windows that a UI action opens: each window that appears while the
     /// action runs is handed to the answer (which may click in it) and then closed. The texts of
-    /// every such window and its controls are kept in Seen.
+    /// every such window and its controls are kept in Seen. The program's main window is left open.
     /// </summary>
     class ModalAnswer
     {
@@ -24,7 +24,7 @@ namespace SolbeRia.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (before.Contains(form) || result.Forms.Contains(form) || !form.Visible)
+                    if (before.Contains(form) || result.Forms.Contains(form) || !form.Visible || form is SolbeRia.PdfDt.Main)
                         continue;
                     result.Forms.Add(form);
                     // Mono's message box draws its text instead of holding it in a label.

@@ -575,7 +575,10 @@ namespace SolbeRia.PdfDt
                 _guiErrorLog.ShowErrorText(GxText.errNoPDF, GUIErrorLog.IconIndex.Icon_Error);
                 return;
             }
-            _dataBase.SendEmail();
+            if (_dataBase.SendEmail() > 0)
+            {
+                buttonErrorHelp_Click(null, null);
+            }
         }
 
         private void buttonExit_Click(object sender, EventArgs e)
@@ -3849,6 +3852,9 @@ namespace SolbeRia.PdfDt
                     // virtual screen. For example, a saved 800×600 at (1500, 100) on a 1920×1080
                     // screen becomes 950×600 at (970, 100), because 1920 − 950 = 970.
                     Size = new Size(Math.Min(screen.Width, width), Math.Min(screen.Height, height));
+                    // Without a manual start position the window system's default place would
+                    // replace the restored one.
+                    StartPosition = FormStartPosition.Manual;
                     Location = new Point(
                         Math.Min(screen.Width - Size.Width, Properties.Settings.Default.LayoutWindowPosition.X),
                         Math.Min(screen.Height - Size.Height, Properties.Settings.Default.LayoutWindowPosition.Y));

@@ -42,7 +42,7 @@ namespace SolbeRia.PdfDt.SendFileTo
             public IntPtr type;
         }
 
-        [DllImport("MAPI32.DLL", CharSet = CharSet.Ansi)]
+        [DllImport("MAPI32.dll", CharSet = CharSet.Ansi)]
         private static extern int MAPISendMail(IntPtr session, IntPtr hwnd, MapiMessage message, int flags, int reserved);
 
         private List<string> _attachments = new List<string>();
