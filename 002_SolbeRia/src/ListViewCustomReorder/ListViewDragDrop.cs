@@ -199,6 +199,7 @@ namespace ListViewCustomReorder
         /// </summary>
         private void PlaceEmbeddedControls()
         {
+            int top = Items.Count > 0 && TopItem != null ? TopItem.Bounds.Top : 0;
             foreach (EmbeddedControl embedded in _embeddedControls)
             {
                 if (embedded.Row >= Items.Count || embedded.Column >= Columns.Count)
@@ -207,14 +208,9 @@ namespace ListViewCustomReorder
                 }
                 Rectangle cell = Items[embedded.Row].SubItems[embedded.Column].Bounds;
                 embedded.Control.Bounds = new Rectangle(cell.X + 1, cell.Y + 1, cell.Width - 2, cell.Height - 2);
-                embedded.Control.Visible = ClientRectangle.Contains(cell.Location) && cell.Top >= TopItemTop();
+                embedded.Control.Visible = ClientRectangle.Contains(cell.Location) && cell.Top >= top;
                 embedded.Control.BringToFront();
             }
-        }
-
-        private int TopItemTop()
-        {
-            return Items.Count > 0 && TopItem != null ? TopItem.Bounds.Top : 0;
         }
 
         protected override void OnResize(System.EventArgs e)
