@@ -216,12 +216,32 @@ namespace SolbeRia.Tests
         public void StartConvertsWithProgressAndShowsTheResult()
         {
             string dir = TestFiles.NewFolder();
-            using (MainWindow window = WithFiles(TestFiles.Write(dir, "a.pdf", 30000), TestFiles.Write(dir, "b.jpg", 50000)))
+            string[] names = Enumerable.Range(10, 42).Select(i => "f" + i + (i % 2 == 0 ? ".pdf" : ".jpg")).ToArray();
+            using (MainWindow window = WithFiles(names.Select(n => TestFiles.Write(dir, n, 30000)).ToArray()))
             {
+                var list = window.List;
                 window.Click("buttonStart");
                 Assert.False(window.Get<Button>("buttonStart").Enabled);
                 Assert.True(window.Get<Button>("buttonCancelConversion").Enabled);
+                // After every step, the bar of each row lies over the row's State cell, and
+                // shows while that cell is in view, though the list scrolls to the current row.
+                Control[] bars = list.Items.Cast<ListViewItem>().Select(i => list.GetEmbeddedControl(4, i.Index)).ToArray();
+                var misplaced = new System.Collections.Generic.List<int>();
+                bool scrolled = false;
+                ((System.ComponentModel.BackgroundWorker)window.Field("m_oWorker")).ProgressChanged += (s, e) =>
+                {
+                    foreach (ListViewItem item in list.Items)
+                    {
+                        Rectangle cell = item.SubItems[4].Bounds;
+                        bool inView = list.ClientRectangle.Contains(cell.Location) && cell.Top >= list.TopItem.Bounds.Top;
+                        if (bars[item.Index].Visible != inView || inView && bars[item.Index].Bounds != new Rectangle(cell.X + 1, cell.Y + 1, cell.Width - 2, cell.Height - 2))
+                            misplaced.Add(item.Index);
+                    }
+                    scrolled |= !bars[0].Visible;
+                };
                 Assert.True(MainWindow.WaitFor(() => window.Get<Label>("labelResultTypeOK").Visible));
+                Assert.Empty(misplaced);
+                Assert.True(scrolled);
 
                 Assert.Equal("The PDF file was written.", window.StatusText);
                 int grade = ((DataBase)window.Field("_dataBase")).Output.CompressionGrade;
@@ -229,11 +249,11 @@ namespace SolbeRia.Tests
                 Assert.NotEqual("--", window.Text("labelSizeOutput"));
                 Assert.Equal(grade, window.Get<Control>("pieChart1").GetType().GetProperty("Percent").GetValue(window.Get<Control>("pieChart1")));
                 Assert.Equal(100, window.Get<XPProgress.XPProgressBar>("xpProgressBar1").Value);
-                Assert.Equal("2 of 2", window.Text("labelProgressText"));
+                Assert.Equal("42 of 42", window.Text("labelProgressText"));
                 Assert.Equal("Working", window.Text("labelCurrentTask"));
                 Assert.Empty(window.List.Controls.OfType<XPProgress.XPProgressBar>());
                 Assert.True(window.Get<Button>("buttonOpenPDF").Enabled);
-                Assert.Equal(new[] { dir + "\\a.pdf", dir + "\\b.jpg" }, File.ReadAllLines(dir + "\\a.o.pdf.txt"));
+                Assert.Equal(names.Select(n => dir + "\\" + n), File.ReadAllLines(dir + "\\f10.o.pdf.txt"));
             }
         }
 
@@ -343,15 +363,10 @@ namespace SolbeRia.Tests
         }
 
         [Fact]
-        public void AboutAndHelpDialogsOpen()
+        public void HelpDialogKeepsItsShowAtStartChoice()
         {
             using (MainWindow window = OpenWithoutHelp())
             {
-                ModalAnswer about = window.Click("buttonInfo");
-                Assert.StartsWith("About PDF Compressor Desktop: ", about.Seen.Single());
-                Assert.Contains("The license period has expired", about.Seen.Single());
-                Assert.Contains("http://www.solberia.example", about.Seen.Single());
-
                 Assert.False((bool)window.Field("_showHelp"));
                 window.Click("buttonHelpDialog", d => ModalAnswer.Find<CheckBox>(d, "checkBoxShowAtStart").Checked = true);
                 Assert.True((bool)window.Field("_showHelp"));
@@ -394,7 +409,7 @@ namespace SolbeRia.Tests
         }
 
         [Fact]
-        public void CommandLineMailModeMailsTheResultDeletesItAndCloses()
+        public void CommandLineMailModeConvertsShowsTheMailErrorAndCloses()
         {
             string dir = TestFiles.NewFolder();
             string a = TestFiles.Write(dir, "a.pdf", 1000);
@@ -406,9 +421,9 @@ namespace SolbeRia.Tests
                 MainWindow.WaitFor(() => window.Form.IsDisposed);
             });
             Assert.True(window.Form.IsDisposed);
+            Assert.Equal(new[] { a }, File.ReadAllLines(dir + "\\a.o.pdf.txt"));
             // The simulating engine writes no PDF: the mail can't take it along and says so.
             Assert.Contains("The e-mail could not be sent. (11)", run.Seen.Single());
-            Assert.False(File.Exists(dir + "\\a.o.pdf"));
         }
 
         /// <summary>

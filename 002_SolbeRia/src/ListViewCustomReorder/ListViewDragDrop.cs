@@ -8,7 +8,6 @@
  */
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace ListViewCustomReorder
@@ -28,6 +27,7 @@ namespace ListViewCustomReorder
         private List<EmbeddedControl> _embeddedControls = new List<EmbeddedControl>();
         private int _lineBefore = -1;
         private int _lineAfter = -1;
+        private int _placedFirstItemTop;
 
         public ListViewFileDragDrop FileDropCallback { get; set; }
 
@@ -56,6 +56,8 @@ namespace ListViewCustomReorder
             InsertionMark.AppearsAfterItem = _lineAfter >= 0;
             InsertionMark.Index = _lineAfter >= 0 ? _lineAfter : _lineBefore;
         }
+
+        #region Drag and drop
 
         protected override void OnItemDrag(ItemDragEventArgs e)
         {
@@ -151,8 +153,19 @@ namespace ListViewCustomReorder
         /// </summary>
         private void MoveSelectedRows(int index)
         {
-            List<ListViewItem> moved = SelectedItems.Cast<ListViewItem>().OrderBy(i => i.Index).ToList();
-            index -= moved.Count(i => i.Index < index);
+            List<ListViewItem> moved = new List<ListViewItem>();
+            int place = index;
+            foreach (ListViewItem item in Items)
+            {
+                if (item.Selected)
+                {
+                    moved.Add(item);
+                    if (item.Index < index)
+                    {
+                        place--;
+                    }
+                }
+            }
             BeginUpdate();
             foreach (ListViewItem item in moved)
             {
@@ -160,27 +173,46 @@ namespace ListViewCustomReorder
             }
             foreach (ListViewItem item in moved)
             {
-                Items.Insert(index++, item);
+                Items.Insert(place++, item);
             }
             EndUpdate();
         }
 
+        #endregion
+
+        #region Embedded controls
+
         public void AddEmbeddedControl(Control control, int column, int row)
         {
-            _embeddedControls.Add(new EmbeddedControl { Control = control, Column = column, Row = row });
+            EmbeddedControl embedded = new EmbeddedControl { Control = control, Column = column, Row = row };
+            _embeddedControls.Add(embedded);
             Controls.Add(control);
-            PlaceEmbeddedControls();
+            control.BringToFront();
+            PlaceEmbeddedControl(embedded, TopItemTop());
         }
 
         /// <summary>
-        /// Finds the control of a cell and lays it over the cell again, as the list may have
-        /// scrolled since.
+        /// Finds the control of a cell and lays it over the cell again; when the list has
+        /// scrolled since the last layout, every control is laid out again.
         /// </summary>
         public Control GetEmbeddedControl(int column, int row)
         {
-            PlaceEmbeddedControls();
-            EmbeddedControl embedded = _embeddedControls.Find(c => c.Column == column && c.Row == row);
-            return embedded != null ? embedded.Control : null;
+            foreach (EmbeddedControl embedded in _embeddedControls)
+            {
+                if (embedded.Column == column && embedded.Row == row)
+                {
+                    if (FirstItemTop() != _placedFirstItemTop)
+                    {
+                        PlaceEmbeddedControls();
+                    }
+                    else
+                    {
+                        PlaceEmbeddedControl(embedded, TopItemTop());
+                    }
+                    return embedded.Control;
+                }
+            }
+            return null;
         }
 
         public void RemoveEmbeddedControls()
@@ -193,24 +225,46 @@ namespace ListViewCustomReorder
             _embeddedControls.Clear();
         }
 
-        /// <summary>
-        /// Lays each embedded control over its cell; a control whose row is scrolled away is
-        /// hidden.
-        /// </summary>
         private void PlaceEmbeddedControls()
         {
-            int top = Items.Count > 0 && TopItem != null ? TopItem.Bounds.Top : 0;
+            int top = TopItemTop();
+            _placedFirstItemTop = FirstItemTop();
             foreach (EmbeddedControl embedded in _embeddedControls)
             {
-                if (embedded.Row >= Items.Count || embedded.Column >= Columns.Count)
-                {
-                    continue;
-                }
-                Rectangle cell = Items[embedded.Row].SubItems[embedded.Column].Bounds;
-                embedded.Control.Bounds = new Rectangle(cell.X + 1, cell.Y + 1, cell.Width - 2, cell.Height - 2);
-                embedded.Control.Visible = ClientRectangle.Contains(cell.Location) && cell.Top >= top;
-                embedded.Control.BringToFront();
+                PlaceEmbeddedControl(embedded, top);
             }
+        }
+
+        /// <summary>
+        /// Lays an embedded control over its cell; a control whose row is scrolled away is
+        /// hidden.
+        /// </summary>
+        private void PlaceEmbeddedControl(EmbeddedControl embedded, int top)
+        {
+            if (embedded.Row >= Items.Count || embedded.Column >= Columns.Count)
+            {
+                return;
+            }
+            Rectangle cell = Items[embedded.Row].SubItems[embedded.Column].Bounds;
+            bool visible = ClientRectangle.Contains(cell.Location) && cell.Top >= top;
+            if (visible)
+            {
+                embedded.Control.Bounds = new Rectangle(cell.X + 1, cell.Y + 1, cell.Width - 2, cell.Height - 2);
+            }
+            embedded.Control.Visible = visible;
+        }
+
+        private int TopItemTop()
+        {
+            return Items.Count > 0 && TopItem != null ? TopItem.Bounds.Top : 0;
+        }
+
+        /// <summary>
+        /// The place of the first row, which moves when the list scrolls.
+        /// </summary>
+        private int FirstItemTop()
+        {
+            return Items.Count > 0 ? Items[0].Bounds.Top : 0;
         }
 
         protected override void OnResize(System.EventArgs e)
@@ -224,5 +278,7 @@ namespace ListViewCustomReorder
             base.OnColumnWidthChanged(e);
             PlaceEmbeddedControls();
         }
+
+        #endregion
     }
 }
