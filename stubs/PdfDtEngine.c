@@ -1,6 +1,6 @@
 /*
  * Stand-in for PdfDtEngine.dll, the PDF compression and OCR engine, with the entry points that
- * PdfDtEngineLib declares. It counts pages (the page objects of a PDF, 1 for an image), writes
+ * PdfDtEngine calls. It counts pages (the page objects of a PDF, 1 for an image), writes
  * the output as the inputs one after another (no real compression), reports progress through the
  * caller's callbacks, and answers the protection checks with a refusal. Strings come as UTF-16
  * (CharSet.Unicode), with Windows paths taken as paths of this system; error codes are those of
@@ -105,40 +105,15 @@ static uint32_t count_pages(const char *data, long size)
     return pages;
 }
 
-static int check(const char *path, uint32_t *pages)
-{
-    long size;
-    char *data = read_all(path, &size);
-    *pages = 0;
-    if (!data) return ERROR_READ_FILE;
-    *pages = is_pdf(path) ? count_pages(data, size) : 1;
-    free(data);
-    return ERROR_OK;
-}
-
-int PDFDT_GetVersion(uint32_t *major, uint32_t *minor)
-{
-    *major = 1;
-    *minor = 0;
-    return ERROR_OK;
-}
-
 int PDFDT_CheckFile(const uint16_t *filename, uint32_t *pages)
 {
     char *path = utf8(filename);
-    int result = check(path, pages);
+    long size;
+    char *data = read_all(path, &size);
+    int result = data ? ERROR_OK : ERROR_READ_FILE;
+    *pages = data ? (is_pdf(path) ? count_pages(data, size) : 1) : 0;
     free(path);
-    return result;
-}
-
-int PDFDT_CheckFiles(const uint16_t **filenames, uint32_t *pages, int32_t *errors, uint32_t count)
-{
-    int result = ERROR_OK;
-    uint32_t i;
-    for (i = 0; i < count; i++) {
-        errors[i] = PDFDT_CheckFile(filenames[i], &pages[i]);
-        if (errors[i] != ERROR_OK && result == ERROR_OK) result = errors[i];
-    }
+    free(data);
     return result;
 }
 

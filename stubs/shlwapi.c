@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Windows shlwapi.dll path and URL functions that PathUtils calls
- * (PathCanonicalize, PathRelativePathTo, PathCommonPrefix, UrlCombine). It works on
+ * (PathCanonicalize, PathRelativePathTo, UrlCombine). It works on
  * Windows-style paths with backslashes, comparing names without regard to case, and on URLs.
  * Strings come as UTF-8, which is how Mono marshals CharSet.Auto on Linux.
  */
@@ -64,30 +64,12 @@ int PathCanonicalize(char *out, const char *path)
     return 1;
 }
 
-/* Length of the common leading names of two paths, root included; the prefix goes to out. */
+/* Number of the common leading names of two paths, root included. */
 static int common(char **a, int na, char **b, int nb)
 {
     int i = 0;
     while (i < na && i < nb && strcasecmp(a[i], b[i]) == 0 && (i == 0 || a[i][0])) i++;
     return i;
-}
-
-int PathCommonPrefix(const char *file1, const char *file2, char *out)
-{
-    char b1[MAX_PATH * 4], b2[MAX_PATH * 4], *p1[MAX_PARTS], *p2[MAX_PARTS], res[MAX_PATH * 4] = "";
-    int n1, n2, c, i;
-    if (!file1 || !file2 || strlen(file1) >= sizeof(b1) || strlen(file2) >= sizeof(b2)) return 0;
-    strcpy(b1, file1);
-    strcpy(b2, file2);
-    n1 = split(b1, p1);
-    n2 = split(b2, p2);
-    c = common(p1, n1, p2, n2);
-    for (i = 0; i < c; i++) {
-        if (i > 0 || (c == 1 && !p1[0][0])) strcat(res, "\\");
-        strcat(res, p1[i]);
-    }
-    if (out) strcpy(out, res);
-    return (int)strlen(res);
 }
 
 /* Path from "from" to "to": one ".." for each name of "from" below the common prefix (its last

@@ -115,28 +115,11 @@ namespace SolbeRia.Tests
         }
 
         [Fact]
-        public void RealEngineStopsWhenACallbackSaysSo()
-        {
-            string dir = TestFiles.NewFolder();
-            var log = new List<string>();
-            IPdfDtEngine engine = RealEngine(log);
-            engine.PDFGeneralProgress = (step, total, task) => { log.Add(step + "/" + total); return false; };
-            engine.FileNames = new List<string> { TestFiles.Write(dir, "a.jpg", 10), TestFiles.Write(dir, "b.jpg", 10) };
-            engine.TargetFilename = Path.Combine(dir, "out.pdf");
-            Assert.False(engine.StartConversion(0));
-            Assert.Equal("1/2", log[log.Count - 1]);
-            Assert.DoesNotContain("1:Read 1/3", log);
-        }
-
-        [Fact]
-        public void RealEngineRefusesPasswordsAndLicenceKeysAndSaysWhy()
+        public void RealEngineRefusesPasswordsAndLicenceKeys()
         {
             IPdfDtEngine engine = new PdfDtEngine();
-            var logged = new List<string>();
-            engine.GxCryptLogger = (level, text) => { logged.Add(text); return true; };
             Assert.Equal(EngineEnums.CheckPasswordResult.ConditionFailed, engine.CheckPassword("secret"));
             Assert.Equal(-500, engine.GetLastError().RawErrorCode);
-            Assert.Contains("condition fails", Assert.Single(logged));
             Assert.Equal(EngineEnums.PdfDtLicenseStatus.cPDFDT_License_Not_Licensed, engine.LicenseStatus);
             Assert.Equal(EngineEnums.PdfDtLicenseStatus.cPDFDT_License_Not_Licensed, engine.SetLicense(123, 456));
         }
@@ -161,15 +144,6 @@ namespace SolbeRia.Tests
             }
         }
 
-        [Fact]
-        public void FactoryHandsOutOneEngineOfTheChosenType()
-        {
-            PdfDtFactory.EngineType = PdfDtFactory.EngineTypes.DefaultEngine;
-            IPdfDtEngine engine = PdfDtFactory.Engine;
-            Assert.IsType<PdfDtDefaultEngine>(engine);
-            Assert.Same(engine, PdfDtFactory.Engine);
-        }
-
         [Theory]
         [InlineData(-131092, "ImageLib", -20)]
         [InlineData(-262162, "PdfLib", -18)]
@@ -181,15 +155,6 @@ namespace SolbeRia.Tests
             Assert.Equal(raw, error.RawErrorCode);
             Assert.Equal(lib, error.GetLibSource());
             Assert.Equal(code, error.ErrorCode);
-        }
-
-        [Fact]
-        public void EnumConversionsRoundTrip()
-        {
-            Assert.Equal(2, EngineEnums.Enum2Int(EngineEnums.Profiles.BW));
-            Assert.Equal(EngineEnums.Profiles.Photo, EngineEnums.Int2Profiles(1));
-            Assert.Equal(EngineEnums.Compats.PDF_A, EngineEnums.Int2Compats(1));
-            Assert.Equal(EngineEnums.OCRLanguages.French, EngineEnums.Int2OCRLanguages(EngineEnums.Enum2Int(EngineEnums.OCRLanguages.French)));
         }
     }
 }

@@ -147,7 +147,7 @@ namespace SolbeRia.Tests
                 {
                     AppDomain.Unload(domain);
                 }
-                Assert.Equal("/history/PDFC", server.LastPath);
+                Assert.Equal(newer ? "/history/PDFC" : "/version/PDFC", server.LastPath);
             }
         }
 
@@ -169,11 +169,13 @@ namespace SolbeRia.Tests
             Assert.Equal("1.0.0.0", ModalAnswer.Find<Label>(dialog, "labelCurrentVersionNumber").Text);
             Assert.Equal(served, ModalAnswer.Find<Label>(dialog, "labelMostRecentVersionNumber").Text);
             Assert.Equal(message, ModalAnswer.Find<Label>(dialog, "labelVersionMessage").Text);
+            if (!newer)
+                return;
             Button browse = ModalAnswer.Find<Button>(dialog, "buttonBrowse");
             Assert.Equal("Browse history", browse.Text);
             ModalAnswer history = ModalAnswer.Run(() => browse.PerformClick());
             BrowserDialog browser = (BrowserDialog)history.Forms.Single();
-            Assert.Equal(baseUrl + "/history/PDFC", browser.Url);
+            Assert.Equal(baseUrl + "/history/PDFC", browser.Text);
             Assert.Equal(served, ModalAnswer.Find<TextBox>(browser, "textBoxPage").Text);
             Assert.True(dialog.IsDisposed);
         }

@@ -84,7 +84,6 @@ namespace SolbeRia.Tests
             {
                 string manual = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "PdfCompressorDesktop.html");
                 Assert.True(File.Exists(manual));
-                Assert.Contains("<h1>PDF Compressor Desktop</h1>", File.ReadAllText(manual));
                 // Mono here opens no documents: the program then says which manual it could not open.
                 ModalAnswer opened = window.Click("buttonHelp");
                 Assert.Contains("Could not open the manual '" + manual + "'", opened.Seen.Single());

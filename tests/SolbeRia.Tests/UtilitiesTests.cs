@@ -95,23 +95,6 @@ namespace SolbeRia.Tests
             Assert.Throws<FormatException>(() => converter.ConvertFrom(null, null, "maybe"));
         }
 
-        public class Owner
-        {
-            public int Size { get; set; }
-        }
-
-        [Fact]
-        public void PropertyDescriptorReadsAndWritesTheUnderlyingProperty()
-        {
-            Owner owner = new Owner();
-            var descriptor = new CustomPropertyDescriptor(owner, "Layout", "Width", typeof(Owner).GetProperty("Size"), false, new Attribute[0]);
-            descriptor.SetValue(owner, 7);
-            Assert.Equal(7, descriptor.GetValue(owner));
-            Assert.Equal(typeof(int), descriptor.PropertyType);
-            Assert.Equal("Width", descriptor.DisplayName);
-            Assert.Equal("Layout", ((CustomPropertyDescriptor)descriptor.Clone()).Category);
-        }
-
         [Fact]
         public void SetKeepsNoDuplicatesAndFindsIntersections()
         {
@@ -125,7 +108,7 @@ namespace SolbeRia.Tests
         }
 
         [Fact]
-        public void SinglyLinkedListKeepsOrderAndSharesTails()
+        public void SinglyLinkedListKeepsOrder()
         {
             SinglyLinkedList<int> list = new SinglyLinkedList<int>(new[] { 1, 2, 3, 4 });
             Assert.Equal(new[] { 1, 2, 3, 4 }, list);

@@ -14,7 +14,6 @@ namespace SolbeRia.Utilities.Reporting
 
 		public BrowserDialog(string url)
 		{
-			Url = url;
 			Text = url;
 			ClientSize = new System.Drawing.Size(640, 480);
 			StartPosition = FormStartPosition.CenterParent;
@@ -36,10 +35,5 @@ namespace SolbeRia.Utilities.Reporting
 				textBoxPage.Text = e.Message;
 			}
 		}
-
-		/// <summary>
-		/// The address the dialog was opened on.
-		/// </summary>
-		public string Url { get; private set; }
 	}
 }

@@ -40,7 +40,6 @@ namespace SolbeRia.Utilities.Settings
 
 	public enum FirstTimeStart
 	{
-		NO,
 		YES
 	}
 }

@@ -26,7 +26,15 @@ namespace SolbeRia.Utilities.UI
 		/// </summary>
 		public static void AddCaption(object parent, object item, string key)
 		{
-			_captions.RemoveAll(c => c.Item == item);
+			foreach (Caption caption in _captions)
+			{
+				if (caption.Item == item)
+				{
+					caption.Parent = parent;
+					caption.Key = key;
+					return;
+				}
+			}
 			_captions.Add(new Caption { Parent = parent, Item = item, Key = key });
 		}
 
@@ -79,7 +87,13 @@ namespace SolbeRia.Utilities.UI
 
 		public static void RemoveCaptions(object parent)
 		{
-			_captions.RemoveAll(c => c.Parent == parent);
+			for (int i = _captions.Count - 1; i >= 0; i--)
+			{
+				if (_captions[i].Parent == parent)
+				{
+					_captions.RemoveAt(i);
+				}
+			}
 		}
 	}
 }

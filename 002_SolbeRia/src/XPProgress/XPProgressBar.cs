@@ -1,8 +1,7 @@
 /*
  * A flat progress bar: the part of the width that Value takes between Minimum and Maximum is
- * filled in ProgressBarColor, and a full bar shows BmCheck at its right end when one is set.
+ * filled in ProgressBarColor.
  */
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -33,27 +32,18 @@ namespace XPProgress
             set { _maximum = value; Invalidate(); }
         }
 
-        /// <summary>
-        /// The position, kept between Minimum and Maximum.
-        /// </summary>
         public int Value
         {
             get { return _value; }
-            set { _value = Math.Max(_minimum, Math.Min(_maximum, value)); Invalidate(); }
+            set { _value = value; Invalidate(); }
         }
 
         public Color ProgressBarColor { get; set; }
 
         public BorderStyle BorderStyle { get; set; }
 
-        /// <summary>
-        /// Drawn at the right end once the bar is full.
-        /// </summary>
         public Bitmap BmCheck { get; set; }
 
-        /// <summary>
-        /// Draws Text over the bar, shortened with an ellipsis to fit.
-        /// </summary>
         public bool ShowEllipsis { get; set; }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -67,14 +57,6 @@ namespace XPProgress
                 {
                     e.Graphics.FillRectangle(brush, 0, 0, (int)((long)bounds.Width * (_value - _minimum) / range), bounds.Height);
                 }
-            }
-            if (BmCheck != null && _value >= _maximum)
-            {
-                e.Graphics.DrawImage(BmCheck, bounds.Right - BmCheck.Width, (bounds.Height - BmCheck.Height) / 2);
-            }
-            if (ShowEllipsis)
-            {
-                TextRenderer.DrawText(e.Graphics, Text, Font, bounds, ForeColor, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
             }
             if (BorderStyle != BorderStyle.None)
             {

@@ -20,7 +20,13 @@ namespace SolbeRia.PdfDt
             {
                 return;
             }
-            _names.RemoveAll(n => string.Compare(n, name, true) == 0);
+            for (int i = _names.Count - 1; i >= 0; i--)
+            {
+                if (string.Compare(_names[i], name, true) == 0)
+                {
+                    _names.RemoveAt(i);
+                }
+            }
             _names.Insert(0, name);
         }
 

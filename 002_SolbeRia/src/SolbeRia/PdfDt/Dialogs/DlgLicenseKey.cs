@@ -31,7 +31,7 @@ namespace SolbeRia.PdfDt.Dialogs
             textBoxKey2.SetBounds(180, 40, 150, 22);
             buttonOK.Text = "CAP_BTN_OK";
             buttonOK.SetBounds(140, 82, 90, 28);
-            buttonOK.Click += buttonOK_Click;
+            buttonOK.Click += new EventHandler(this.buttonOK_Click);
             buttonCancel.Text = "DLG_ENCOPT_CANCEL";
             buttonCancel.SetBounds(240, 82, 90, 28);
             buttonCancel.DialogResult = DialogResult.Cancel;

@@ -2,6 +2,7 @@
  * The conversion options: quality, profile, compatibility and the language of the text
  * recognition. DialogWriteData puts the properties into the controls; OK reads them back.
  */
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -18,6 +19,8 @@ namespace SolbeRia.PdfDt.Dialogs
         private ComboBox comboBoxOCR = new ComboBox();
         private Button buttonOK = new Button();
         private Button buttonCancel = new Button();
+
+        #region Layout
 
         public DlgOption(LocalizationManager localizationManager)
         {
@@ -61,7 +64,7 @@ namespace SolbeRia.PdfDt.Dialogs
             buttonOK.Text = "CAP_BTN_OK";
             buttonOK.SetBounds(220, 350, 90, 28);
             buttonOK.DialogResult = DialogResult.OK;
-            buttonOK.Click += (sender, e) => DialogReadData();
+            buttonOK.Click += new EventHandler(this.buttonOK_Click);
             buttonCancel.Text = "DLG_ENCOPT_CANCEL";
             buttonCancel.SetBounds(320, 350, 90, 28);
             buttonCancel.DialogResult = DialogResult.Cancel;
@@ -113,6 +116,8 @@ namespace SolbeRia.PdfDt.Dialogs
             }
         }
 
+        #endregion
+
         public int Quality { get; set; }
         public EngineEnums.Profiles Profile { get; set; }
         public EngineEnums.Compats Compatibility { get; set; }
@@ -120,13 +125,18 @@ namespace SolbeRia.PdfDt.Dialogs
 
         public void DialogWriteData()
         {
-            trackBarQuality.Value = System.Math.Max(trackBarQuality.Minimum, System.Math.Min(trackBarQuality.Maximum, Quality));
+            trackBarQuality.Value = Math.Max(trackBarQuality.Minimum, Math.Min(trackBarQuality.Maximum, Quality));
             radioButtonStandard.Checked = Profile == EngineEnums.Profiles.Standard;
             radioButtonPhoto.Checked = Profile == EngineEnums.Profiles.Photo;
             radioButtonBW.Checked = Profile == EngineEnums.Profiles.BW;
             radioButtonPDF.Checked = Compatibility == EngineEnums.Compats.PDF;
             radioButtonPDFA.Checked = Compatibility == EngineEnums.Compats.PDF_A;
             comboBoxOCR.SelectedIndex = (int)OCR < comboBoxOCR.Items.Count ? (int)OCR : -1;
+        }
+
+        private void buttonOK_Click(object sender, EventArgs e)
+        {
+            DialogReadData();
         }
 
         private void DialogReadData()

@@ -11,6 +11,8 @@ namespace SolbeRia.PdfDt.SendFileTo
 {
     public class MAPI
     {
+        #region pinvoke
+
         private const int MAPI_LOGON_UI = 0x00000001;
         private const int MAPI_DIALOG = 0x00000008;
 
@@ -44,6 +46,8 @@ namespace SolbeRia.PdfDt.SendFileTo
 
         [DllImport("MAPI32.dll", CharSet = CharSet.Ansi)]
         private static extern int MAPISendMail(IntPtr session, IntPtr hwnd, MapiMessage message, int flags, int reserved);
+
+        #endregion
 
         private List<string> _attachments = new List<string>();
 
