@@ -60,48 +60,53 @@ namespace SolbeRia.PdfDt
                 StreamWriter sw = new StreamWriter(outfilename);
                 int nIteration = 0;
 
-                foreach (string lpszFilename in this.FileNames)
+                try
                 {
-                    FileInfo fileInfo = new FileInfo(lpszFilename);
-                    long currentFileSize = fileInfo.Length;
-
-                    nIteration++;
-                    sw.WriteLine(lpszFilename);
-
-                    for (int i = 0; i < totalSteps; i++)
+                    foreach (string lpszFilename in this.FileNames)
                     {
-                        this.PDFFileProgress(nFileIndex, i, totalSteps, EngineEnums.PdfDtProcessingStep.Other);
+                        FileInfo fileInfo = new FileInfo(lpszFilename);
+                        long currentFileSize = fileInfo.Length;
+
+                        nIteration++;
+                        sw.WriteLine(lpszFilename);
+
+                        for (int i = 0; i < totalSteps; i++)
+                        {
+                            this.PDFFileProgress(nFileIndex, i, totalSteps, EngineEnums.PdfDtProcessingStep.Other);
+                        }
+
+                        //
+                        // Simulate the compression result.
+                        //
+                        int tempResult = random.Next(1, 100);
+
+                        if (tempResult <= 0 || tempResult > 100)
+                        {
+                            tempResult = 50;
+                        }
+
+                        if (tempResult < 40)
+                        {
+                            tempResult = 5;
+                        }
+
+                        compressedSize = (long)((double)currentFileSize / 100) * tempResult;
+
+                        totalInput += currentFileSize;
+                        totalOutput += compressedSize;
+
+                        this.PDFFileProgressCompletion(nFileIndex, errorCode);
+
+                        this.PDFGeneralProgress(nStep++, nTotalSteps, EngineEnums.PdfDtProcessingStep.Other);
+                        nFileIndex++;
                     }
-
-                    //
-                    // Simulate the compression result.
-                    //
-                    int tempResult = random.Next(1, 100);
-
-                    if (tempResult <= 0 || tempResult > 100)
-                    {
-                        tempResult = 50;
-                    }
-
-                    if (tempResult < 40)
-                    {
-                        tempResult = 5;
-                    }
-
-                    compressedSize = (long)((double)currentFileSize / 100) * tempResult;
-
-                    totalInput += currentFileSize;
-                    totalOutput += compressedSize;
-
-                    this.PDFFileProgressCompletion(nFileIndex, errorCode);
-
-                    this.PDFGeneralProgress(nStep++, nTotalSteps, EngineEnums.PdfDtProcessingStep.Other);
-                    nFileIndex++;
+                }
+                finally
+                {
+                    sw.Close();
                 }
 
-                sw.Close();
-
-                CompressionResult = (int) (totalOutput * 100 / totalInput);
+                CompressionResult = totalInput > 0 ? (int) (totalOutput * 100 / totalInput) : 0;
                 InputSize         = (int) totalInput;
                 OutputSize        = (int) totalOutput;
             }

@@ -232,7 +232,7 @@ namespace SolbeRia.PdfDt
             log.Info("------------------------------------------------");
 
             // The array is sized for the whole list, but an entry is copied into it only after its
-            // length has been read.
+            // length has been read; only the nIndex entries copied are handed to the library.
             string[] fileNames = new string[FileNames.Count];
             PdfDtEngineLib.PdfDtCompressionOptions options = new PdfDtEngineLib.PdfDtCompressionOptions
             (
@@ -267,7 +267,7 @@ namespace SolbeRia.PdfDt
             // returned code decides success and is kept for GetLastError.
             this._errorCode = PdfDtEngineLib.CompressFiles
             (
-                fileNames, (uint)fileNames.Length,
+                fileNames, (uint)nIndex,
                 targetName,
                 ref options,
                 PDFGeneralProgress,

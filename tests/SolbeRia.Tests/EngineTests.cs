@@ -93,12 +93,12 @@ namespace SolbeRia.Tests
             var log = new List<string>();
             IPdfDtEngine engine = RealEngine(log);
 
-            engine.FileNames = new List<string> { a, Path.Combine(dir, "gone.jpg") };
+            // An input whose size cannot be read is left out and the others are merged.
+            engine.FileNames = new List<string> { Path.Combine(dir, "gone.jpg"), a };
             engine.TargetFilename = Path.Combine(dir, "out.pdf");
-            Assert.False(engine.StartConversion(0));
-            Assert.Equal(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Read_File, engine.GetLastError().RawErrorCode);
-            Assert.Contains("1:done -20", log);
-            Assert.Equal(10, engine.InputSize);
+            Assert.True(engine.StartConversion(0));
+            Assert.Contains("1/1", log);
+            Assert.Equal(10, engine.OutputSize);
 
             engine.FileNames = new List<string> { a };
             engine.TargetFilename = a;

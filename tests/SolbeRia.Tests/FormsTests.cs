@@ -173,10 +173,11 @@ namespace SolbeRia.Tests
                 return;
             Button browse = ModalAnswer.Find<Button>(dialog, "buttonBrowse");
             Assert.Equal("Browse history", browse.Text);
-            ModalAnswer history = ModalAnswer.Run(() => browse.PerformClick());
+            string page = null;
+            ModalAnswer history = ModalAnswer.Run(() => browse.PerformClick(), f => page = ModalAnswer.Find<TextBox>(f, "textBoxPage").Text);
             BrowserDialog browser = (BrowserDialog)history.Forms.Single();
             Assert.Equal(baseUrl + "/history/PDFC", browser.Text);
-            Assert.Equal(served, ModalAnswer.Find<TextBox>(browser, "textBoxPage").Text);
+            Assert.Equal(served, page);
             Assert.True(dialog.IsDisposed);
         }
 
@@ -198,6 +199,8 @@ namespace SolbeRia.Tests
         public void PathUtilsWorkOnWindowsStylePaths()
         {
             Assert.Equal(@"\work\c\d", PathUtils.Canonicalize(@"\work\b\..\c\.\d"));
+            string deep = @"\work\" + new string('a', 252);
+            Assert.Equal(deep, PathUtils.Canonicalize(deep));
             Assert.Equal(@"..\b\c.txt", PathUtils.ComputeRelativePath(@"\work\a", @"\work\b\c.txt"));
             Assert.Equal(@".\b\c.txt", PathUtils.ComputeRelativePath(@"\work", @"\Work\b\c.txt"));
             Assert.Equal("relative\\x", PathUtils.ComputeRelativePath(@"\work", @"relative\x"));

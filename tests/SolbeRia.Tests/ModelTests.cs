@@ -43,6 +43,8 @@ namespace SolbeRia.Tests
             Assert.Equal(3, db.Input.GetFileCount());
             Assert.False(db.Input.AddItem(Path.Combine(dir, "target.pdf")));
             Assert.False(db.Input.AddItem(Path.Combine(dir, "missing")));
+            Assert.False(db.Input.AddItem(Path.Combine(dir, "d.txt")));
+            Assert.Equal(3, db.Input.GetFileCount());
         }
 
         [Fact]
@@ -109,6 +111,16 @@ namespace SolbeRia.Tests
             Assert.True(File.Exists(target));
             Assert.Equal(TriState.Yes, db.CreateTargetPath(target, new Answer { Result = Oracle.QREsult.Yes }));
             Assert.False(File.Exists(target));
+        }
+
+        [Fact]
+        public void TemporaryResultIsWrittenInItsOwnFolderAndRemovedWithIt()
+        {
+            ResultFile result = new TemporaryResultFile();
+            Assert.True(result.CreateFileName(null));
+            File.WriteAllText(result.TargetFileName, "pdf");
+            Assert.True(result.RemoveTargetFile());
+            Assert.False(Directory.Exists(Path.GetDirectoryName(result.TargetFileName)));
         }
 
         [Fact]

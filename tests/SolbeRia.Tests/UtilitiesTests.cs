@@ -24,6 +24,8 @@ namespace SolbeRia.Tests
             [Browsable(false)] Hidden
         }
 
+        public enum Alias { [LocalizationKey("Q_FAST")] One = 1, Uno = 1 }
+
         class CaptionDialog : LocalizedDialog
         {
             public Button Button = new Button { Text = "BTN_GO" };
@@ -84,6 +86,7 @@ namespace SolbeRia.Tests
             Assert.Equal("Hidden", converter.ConvertTo(null, null, Quality.Hidden, typeof(string)));
             Assert.Equal("Q_FAST", LocalizedNamedObject<Enum>.GetResourceKey(Quality.Fast));
             Assert.Equal("Normal", new LocalizedNamedEnumVal(Quality.Normal, null).ToString());
+            Assert.Equal("Quick", new LocalizableEnumConverter(typeof(Alias)).ConvertTo(null, null, Alias.Uno, typeof(string)));
         }
 
         [Fact]
@@ -124,6 +127,7 @@ namespace SolbeRia.Tests
             Assert.True(list.Equals(new SinglyLinkedList<int>(new[] { 2, 8, 9, 3, 4 })));
             Assert.False(list.Equals(new SinglyLinkedList<int>(new[] { 2, 8, 9 })));
             Assert.Throws<ArgumentOutOfRangeException>(() => list.RemoveAt(5));
+            Assert.Equal(new SinglyLinkedList<string>(new[] { "a", null }).GetHashCode(), new SinglyLinkedList<string>(new[] { "a", null }).GetHashCode());
         }
 
         [Fact]

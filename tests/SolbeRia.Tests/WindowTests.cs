@@ -176,6 +176,7 @@ namespace SolbeRia.Tests
                 Rectangle row = list.Items[1].Bounds;
                 MainWindow.Raise(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, row.X + 30, row.Y + 3, 0));
                 Assert.True(list.Items[1].Checked);
+                Assert.True(window.Get<Button>("buttonStart").Enabled);
                 Assert.Equal(new[] { dir + "\\3.pdf" }, ((DataBase)window.Field("_dataBase")).Input.GetActiveFileNames());
                 window.Click("buttonAllFilesChecked");
                 Assert.Equal("2", window.Text("labelCountInput"));
@@ -246,7 +247,8 @@ namespace SolbeRia.Tests
                 Assert.Equal("The PDF file was written.", window.StatusText);
                 int grade = ((DataBase)window.Field("_dataBase")).Output.CompressionGrade;
                 Assert.Equal(grade + "%", window.Text("labelCompressionResult"));
-                Assert.NotEqual("--", window.Text("labelSizeOutput"));
+                string outputSize = window.Text("labelSizeOutput");
+                Assert.NotEqual("--", outputSize);
                 Assert.Equal(grade, window.Get<Control>("pieChart1").GetType().GetProperty("Percent").GetValue(window.Get<Control>("pieChart1")));
                 Assert.Equal(100, window.Get<XPProgress.XPProgressBar>("xpProgressBar1").Value);
                 Assert.Equal("42 of 42", window.Text("labelProgressText"));
@@ -254,6 +256,10 @@ namespace SolbeRia.Tests
                 Assert.Empty(window.List.Controls.OfType<XPProgress.XPProgressBar>());
                 Assert.True(window.Get<Button>("buttonOpenPDF").Enabled);
                 Assert.Equal(names.Select(n => dir + "\\" + n), File.ReadAllLines(dir + "\\f10.o.pdf.txt"));
+
+                // Sorting after the run keeps the output size.
+                MainWindow.Raise(list, "OnColumnClick", new ColumnClickEventArgs(2));
+                Assert.Equal(outputSize, window.Text("labelSizeOutput"));
             }
         }
 

@@ -213,6 +213,8 @@ namespace SolbeRia.Utilities.Collections
                 if (cur == null)
                     throw new ArgumentOutOfRangeException("index", index, "Index out of range.");
             }
+            if (cur.Cdr == null)
+                throw new ArgumentOutOfRangeException("index", index, "Index out of range.");
             cur.Cdr = (cur.Cdr != null) ? cur.Cdr.Cdr : null;
         }
 
@@ -265,7 +267,7 @@ namespace SolbeRia.Utilities.Collections
         {
             int hash = 0;
             for (ConsCell cur = head; cur != null; cur = cur.Cdr)
-                hash ^= cur.Car.GetHashCode();
+                hash ^= comparer.GetHashCode(cur.Car);
             return hash;
         }
 

@@ -126,7 +126,7 @@ namespace SolbeRia.Utilities.ComponentModel
         public override string DisplayName { get { return m_name; } }
 
         /// <summary>Override.</summary>
-        public override System.Type ComponentType { get { return m_owner.GetType(); } }
+        public override System.Type ComponentType { get { return (m_owner is System.Type) ? (System.Type)m_owner : m_owner.GetType(); } }
 
         /// <summary>Override.</summary>
         public override bool IsReadOnly { get { return m_readOnly; } }
@@ -143,6 +143,10 @@ namespace SolbeRia.Utilities.ComponentModel
                 else if (m_objectBasedProperty is PropertyInfo)
                 {
                     return (m_objectBasedProperty as PropertyInfo).PropertyType;
+                }
+                else if (m_objectBasedProperty is FieldInfo)
+                {
+                    return (m_objectBasedProperty as FieldInfo).FieldType;
                 }
                 return null;
             }
@@ -161,6 +165,10 @@ namespace SolbeRia.Utilities.ComponentModel
             {
                 return (m_objectBasedProperty as PropertyInfo).GetValue(component, new object[0]);
             }
+            else if (m_objectBasedProperty is FieldInfo)
+            {
+                return (m_objectBasedProperty as FieldInfo).GetValue(component);
+            }
             return null;
         }
 
@@ -176,6 +184,10 @@ namespace SolbeRia.Utilities.ComponentModel
             if (m_objectBasedProperty is PropertyInfo)
             {
                 (m_objectBasedProperty as PropertyInfo).SetValue(component, value, new object[0]);
+            }
+            else if (m_objectBasedProperty is FieldInfo)
+            {
+                (m_objectBasedProperty as FieldInfo).SetValue(component, value);
             }
         }
 

@@ -125,8 +125,10 @@ namespace SolbeRia.Utilities.ComponentModel
 							LocalizedNamedField namedField = new LocalizedNamedField(field, LocalizableEnumConverter.LocalizationHandler);
 
 							// Add to lookup tables
+							// Names that share a value keep the first name's text.
 							string text = namedField.ToString();
-							_objectToName.Add(value, text);
+							if (!_objectToName.ContainsKey(value))
+								_objectToName.Add(value, text);
 						}
 					}
 				}

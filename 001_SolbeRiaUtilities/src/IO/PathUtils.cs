@@ -16,7 +16,7 @@ namespace SolbeRia.Utilities.IO
         public static readonly uint FILE_ATTRIBUTE_NORMAL = 0x80;
 
         // Max path for old OSes
-        public static readonly int MAX_PATH = 256;
+        public static readonly int MAX_PATH = 260;
 
         public static string Canonicalize(string path)
         {

@@ -446,6 +446,7 @@ namespace SolbeRia.Utilities.Reporting {
           CustomizableMessageBox.DisabledMessageDictionary[messageKey] = result;
         }
       }
+      customMessageBox.Dispose();
       return result;
     }
     #endregion

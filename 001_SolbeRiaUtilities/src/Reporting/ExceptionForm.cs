@@ -196,6 +196,8 @@ namespace SolbeRia.Utilities.Reporting
         {
           components.Dispose();
         }
+        downBmp.Dispose();
+        upBmp.Dispose();
       }
       base.Dispose(disposing);
     }

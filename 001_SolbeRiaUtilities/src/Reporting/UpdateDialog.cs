@@ -34,7 +34,7 @@ namespace SolbeRia.Utilities.Reporting
 
 			this.CheckForUpdatesCompleted = checkForUpdatesCompleted;
 			this.AutomaticCheck = false;
-			this.MostRecentVersion = new Version();
+			this.MostRecentVersion = null;
 
 			this.Visible = false;
 			this.CenterToScreen();
@@ -51,17 +51,18 @@ namespace SolbeRia.Utilities.Reporting
 				bool success = false;
 				try
 				{
-					WebClient client = new WebClient();
-					Stream dataStream = client.OpenRead(VersionUrl);
-					StreamReader reader = new StreamReader(dataStream);
-
-					string str = reader.ReadToEnd();
-
-					Version version;
-					if (TryParseVersion(str, out version))
+					using (WebClient client = new WebClient())
+					using (Stream dataStream = client.OpenRead(VersionUrl))
+					using (StreamReader reader = new StreamReader(dataStream))
 					{
-						this.MostRecentVersion = version;
-						success = true;
+						string str = reader.ReadToEnd();
+
+						Version version;
+						if (TryParseVersion(str, out version))
+						{
+							this.MostRecentVersion = version;
+							success = true;
+						}
 					}
 				}
 				catch (Exception)
@@ -154,6 +155,7 @@ namespace SolbeRia.Utilities.Reporting
 		{
 			BrowserDialog myForm = new BrowserDialog(HistoryUrl);
 			myForm.ShowDialog(this.Parent);
+			myForm.Dispose();
 			this.Close();
 		}
 	}

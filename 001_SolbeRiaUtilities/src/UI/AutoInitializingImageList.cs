@@ -273,6 +273,7 @@ namespace SolbeRia.Utilities.UI
 
                     // The original image with overlay has been superseded by the operation image,
                     // assign the copy image (which has the op applied) to the original image variable.
+                    image.Dispose();
                     image = copiedImage;
 
                     createdImage = true;
@@ -283,6 +284,7 @@ namespace SolbeRia.Utilities.UI
                     // Add a new version of this image to the modified image list.
                     _imageList.Images.Add(_imageList.Images.Keys[i] + imageNamePostfix, image);
                 }
+                image.Dispose();
             }
 
             return origImageCount;

@@ -48,8 +48,8 @@ namespace SolbeRia.Utilities.UI
         {
             // Explicitly set start position as manual
             dialog.StartPosition = FormStartPosition.Manual;
-            // Get the current working area, such that not to navigate OD screen
-            Rectangle workingArea = Screen.GetWorkingArea(Cursor.Position);
+            // Get the host form's working area, such that not to navigate OD screen
+            Rectangle workingArea = Screen.GetWorkingArea(centerForm);
             // Compute Border
             int borderWidth = centerForm.Width - dialog.Width;
             int borderHeight = centerForm.Height - dialog.Height;

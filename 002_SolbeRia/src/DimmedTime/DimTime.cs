@@ -27,6 +27,7 @@ namespace DimmedTime
  
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             this.Invalidate();
         }
 
@@ -135,6 +136,8 @@ namespace DimmedTime
             S2 = TextRenderer.MeasureText(e.Graphics, s, f2, proposedSize, flags);
             O = new System.Drawing.Point(x + S1.Width - S2.Width, Sz2 + S1.Height);
             TextRenderer.DrawText(e.Graphics, s, f2, O, C, flags);
+            f1.Dispose();
+            f2.Dispose();
         }
 
         public void ImmediateUpdate()

@@ -95,9 +95,10 @@ namespace ExplorerControl
 			float iBorderWidth = 1f;
 			Pen pen = new Pen(Color.FromArgb(0, 0, 0), iBorderWidth);
 
-			pe.Graphics.FillRectangle(
-				new SolidBrush(this.Backcolor),
-				this.ClientRectangle);
+			using (SolidBrush back = new SolidBrush(this.Backcolor))
+				pe.Graphics.FillRectangle(
+					back,
+					this.ClientRectangle);
 
 			Rectangle r1 = new Rectangle(new Point(10, 10), new Size(30, 30));
 			pe.Graphics.DrawRectangle(pen, r1);
@@ -106,8 +107,9 @@ namespace ExplorerControl
 			{
 				Point p1 = new Point(11, 11);
 				Rectangle r2 = new Rectangle(p1, new Size(29, 29));
-				pe.Graphics.FillRectangle(
-					new SolidBrush(this.ControlColor), r2);
+				using (SolidBrush fill = new SolidBrush(this.ControlColor))
+					pe.Graphics.FillRectangle(
+						fill, r2);
 
 				if (this.CheckMark != null)
 				{
@@ -148,8 +150,14 @@ namespace ExplorerControl
 				new Point(10, 110),
 				new Size(this.ClientRectangle.Width - 20, 8));
 
-			pe.Graphics.FillRectangle(
-				new SolidBrush(this.ControlColor), r3);
+			using (SolidBrush bar = new SolidBrush(this.ControlColor))
+				pe.Graphics.FillRectangle(
+					bar, r3);
+			pen.Dispose();
+			format.Dispose();
+			fontItalic.Dispose();
+			fontFile.Dispose();
+			fontFolderName.Dispose();
 		}
 
 		public bool IsInactive()

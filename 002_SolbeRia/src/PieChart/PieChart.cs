@@ -35,7 +35,7 @@ namespace PieChart
         #endregion
 
 
-        protected override void OnResize(EventArgs e) { Invalidate(); }
+        protected override void OnResize(EventArgs e) { base.OnResize(e); Invalidate(); }
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics graphPie = e.Graphics;
@@ -111,6 +111,11 @@ namespace PieChart
             // vertically centred on that point.
             graphPie.DrawString(this.Text1, font1, Brushes.Black, new PointF(rectInfo1.Right + 2, rectInfo1.Top + 4), stringFormat1);
             graphPie.DrawString(this.Text2, font1, Brushes.Black, new PointF(rectInfo2.Right + 2, rectInfo2.Top + 4), stringFormat1);
+            borderPen.Dispose();
+            blueBrush.Dispose();
+            yellowBrush.Dispose();
+            font1.Dispose();
+            stringFormat1.Dispose();
 
         }
 

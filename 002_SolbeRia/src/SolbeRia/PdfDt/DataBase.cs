@@ -489,6 +489,7 @@ namespace SolbeRia.PdfDt
             catch (Exception e)
             {
                 ret = false;
+                Buggy = true;
                 _errorText = GxText.pdfEngineErr_Fatal;
 
                 log.Error("Unexpected exception occured.", e);

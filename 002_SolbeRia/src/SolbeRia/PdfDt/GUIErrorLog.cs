@@ -110,6 +110,8 @@ namespace SolbeRia.PdfDt
             OutputLabel.ImageIndex = (int)IconIndex.Icon_Empty;
 
             OutputLabel.ShowMessage();
+            _lastText = null;
+            _lastIcon = IconIndex.Icon_Empty;
 
 
         }

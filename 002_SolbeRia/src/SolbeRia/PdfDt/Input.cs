@@ -167,7 +167,7 @@ namespace SolbeRia.PdfDt
             SupportedExtensions = "";
             foreach (string s in SupportedExtensionList)
             {
-                string ses = "*" + s;
+                string ses = (SupportedExtensions.Length > 0 ? ";*" : "*") + s;
                 SupportedExtensions += ses;
             }
         }
@@ -277,6 +277,11 @@ namespace SolbeRia.PdfDt
                 return false;
             }
 
+            if (!SupportedExtensionList.Contains(Path.GetExtension(fileName).ToLower()))
+            {
+                return false;
+            }
+
             if (!CheckAccessFile(fileName))
             {
                 return false;
@@ -304,7 +309,7 @@ namespace SolbeRia.PdfDt
             }
 
             int maxId = GetmaxID() + 1;
-            int index = 0;
+            int index = Files.Count;
             Folder = folderName;
 
             string[] fileNames = Directory.GetFiles(folderName, "*.*", SearchOption.TopDirectoryOnly);

@@ -530,10 +530,12 @@ namespace SolbeRia.PdfDt
         /// </summary>
         private void buttonInfo_Click(object sender, EventArgs e)
         {
-            new SolbeRia.Utilities.Reporting.AboutDialog(GxText.GetString)
+            SolbeRia.Utilities.Reporting.AboutDialog dialog = new SolbeRia.Utilities.Reporting.AboutDialog(GxText.GetString)
             {
                 Text = Resources.Strings.CAP_ABOUT + " " + Resources.Strings.PDFDT_PRODUCT_TITLE
-            }.ShowDialog();
+            };
+            dialog.ShowDialog();
+            dialog.Dispose();
         }
 
         private void buttonHelp_Click(object sender, EventArgs e)
@@ -1876,7 +1878,7 @@ namespace SolbeRia.PdfDt
                 {
                     RunWorkerCancelled();
                 }
-                else if (_errorOccured)
+                else if (_errorOccured || e.Error != null)
                 {
                     RunWorkerError();
                 }
@@ -2902,7 +2904,7 @@ namespace SolbeRia.PdfDt
 
         /// <summary>
         /// Double-clicking a row toggles its check box with the check handler detached. The new
-        /// value goes straight to DataBase through ActivateInputFiles, and no state event is sent.
+        /// value goes straight to DataBase through ActivateInputFiles, and L_Check or L_Uncheck is sent.
         /// </summary>
         private void listViewFileNames_MouseDoubleClick_Intern(object sender, MouseEventArgs e)
         {
@@ -2915,6 +2917,7 @@ namespace SolbeRia.PdfDt
             ActivateListViewCheckCallback(false);
             item.Checked = isChecked;
             ActivateInputFiles();
+            GUI2StateEvent(isChecked ? GUICommand.L_Check : GUICommand.L_Uncheck, 0L);
             listViewFileNames.Invalidate();
             listViewFileNames.Update();
             ActivateListViewCheckCallback(true);
@@ -3014,13 +3017,12 @@ namespace SolbeRia.PdfDt
         }
 
         /// <summary>
-        /// Unchecks a row when its selection changes. With the handler attached this raises
-        /// ItemChecked, and listViewFileNames_ItemChecked_Intern keeps the change only when the
-        /// cursor is within 18 pixels of the form's left client edge.
+        /// Keeps a row's check box at DataBase's stored state when its selection changes, so
+        /// selecting a row by key or click never unchecks it.
         /// </summary>
         private void listViewFileNames_ItemSelectionChanged_Intern(object sender, ListViewItemSelectionChangedEventArgs e)
         {
-            e.Item.Checked = false;
+            e.Item.Checked = _dataBase.Input.GetActiveState(e.Item.Text);
         }
 
         #endregion
@@ -3477,6 +3479,7 @@ namespace SolbeRia.PdfDt
             dialog.ShowHelpDialog = _showHelp;
             dialog.ShowDialog();
             _showHelp = dialog.ShowHelpDialog;
+            dialog.Dispose();
         }
 
         private void buttonBackFromExplorerMode_Click(object sender, EventArgs e)
@@ -3602,6 +3605,7 @@ namespace SolbeRia.PdfDt
                 engine.OCR = dialog.OCR;
                 SaveLayout();
             }
+            dialog.Dispose();
         }
 
         /// <summary>
@@ -3883,6 +3887,7 @@ namespace SolbeRia.PdfDt
             {
                 UpdateLicenseStatus();
             }
+            dialog.Dispose();
         }
 
         /// <summary>
@@ -3984,7 +3989,10 @@ namespace SolbeRia.PdfDt
             labelSizeInput.Text = ConvertByte2MByte(activeSize, unit);
             // The output size is formatted with the input's unit so both are shown in the same
             // unit.
-            labelSizeOutput.Text = resultSize == 0L ? "--" : ConvertByte2MByte(resultSize, unit);
+            if (resultSize >= 0L)
+            {
+                labelSizeOutput.Text = resultSize == 0L ? "--" : ConvertByte2MByte(resultSize, unit);
+            }
             labelCountInput.Invalidate();
             labelCountInput.Update();
             labelSizeInput.Invalidate();
@@ -3998,10 +4006,12 @@ namespace SolbeRia.PdfDt
         /// </summary>
         private void buttonErrorHelp_Click(object sender, EventArgs e)
         {
-            new DlgErrorHelp(_dataBase.GetErrorText(false), _dataBase.GetFaultyFile(), _localizationManager)
+            DlgErrorHelp dialog = new DlgErrorHelp(_dataBase.GetErrorText(false), _dataBase.GetFaultyFile(), _localizationManager)
             {
                 StartPosition = FormStartPosition.CenterParent
-            }.ShowDialog();
+            };
+            dialog.ShowDialog();
+            dialog.Dispose();
         }
 
         private void Main_Click(object sender, EventArgs e)

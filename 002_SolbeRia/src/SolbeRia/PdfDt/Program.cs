@@ -62,7 +62,7 @@ namespace SolbeRia.PdfDt
         {
             Version windowsXP = new Version(5, 1);
             return Environment.OSVersion.Platform == PlatformID.Win32NT
-                    && Environment.OSVersion.Version == windowsXP;
+                    && new Version(Environment.OSVersion.Version.Major, Environment.OSVersion.Version.Minor) == windowsXP;
         }
 
         /// <summary>

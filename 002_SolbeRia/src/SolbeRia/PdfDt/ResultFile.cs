@@ -157,10 +157,11 @@ namespace SolbeRia.PdfDt
         }
         private string GetTemporaryDirectory() 
         {
-            // GetRandomFileName only returns a random name and touches no disk, so the resulting
-            // folder path does not exist yet.
+            // GetRandomFileName only returns a random name and touches no disk, so the folder is
+            // created here for the result file to be written into.
             string tempDirectory = Path.GetRandomFileName();
             string tempFullPath = Path.Combine(Path.GetTempPath(), tempDirectory);
+            Directory.CreateDirectory(tempFullPath);
             return tempFullPath;
         }
 

@@ -46,7 +46,7 @@ namespace SolbeRia.PdfDt
                     start++;
                     stop--;
                     if(start>=stop) break;
-                    partStart = partStart + parts[start] + @"\";
+                    partStart = partStart + parts[start - 1] + @"\";
                     partEnd = @"\" + parts[stop] + partEnd;
                 }
             }

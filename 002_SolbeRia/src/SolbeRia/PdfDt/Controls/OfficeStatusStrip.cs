@@ -21,7 +21,7 @@ namespace SolbeRia.PdfDt.Controls
 		{
 			Version winxp = new Version(5, 1);
 			return (Environment.OSVersion.Platform == PlatformID.Win32NT &&
-			        Environment.OSVersion.Version == winxp);
+			        new Version(Environment.OSVersion.Version.Major, Environment.OSVersion.Version.Minor) == winxp);
 		}
 
 		public OfficeStatusStrip()
@@ -152,6 +152,8 @@ namespace SolbeRia.PdfDt.Controls
 			Font font = new Font("Arial", 8.0f, FontStyle.Regular);
 
 			pe.Graphics.DrawString(text, font, Brushes.Black, new PointF(lrect.Left + 2, lrect.Top + 14), format);
+			font.Dispose();
+			format.Dispose();
 		}
 
 		private void DrawProgress(PaintEventArgs pe, Rectangle space)
@@ -307,7 +309,6 @@ namespace SolbeRia.PdfDt.Controls
 					}
 				}
 			}
-			base.OnPaint(e);
 		}
 
 		protected override void OnResize(EventArgs e)
