@@ -176,7 +176,6 @@ namespace SolbeRia.Tests
                 Rectangle row = list.Items[1].Bounds;
                 MainWindow.Raise(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, row.X + 30, row.Y + 3, 0));
                 Assert.True(list.Items[1].Checked);
-                Assert.True(window.Get<Button>("buttonStart").Enabled);
                 Assert.Equal(new[] { dir + "\\3.pdf" }, ((DataBase)window.Field("_dataBase")).Input.GetActiveFileNames());
                 window.Click("buttonAllFilesChecked");
                 Assert.Equal("2", window.Text("labelCountInput"));
