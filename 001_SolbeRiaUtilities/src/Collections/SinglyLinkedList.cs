@@ -215,7 +215,7 @@ namespace SolbeRia.Utilities.Collections
             }
             if (cur.Cdr == null)
                 throw new ArgumentOutOfRangeException("index", index, "Index out of range.");
-            cur.Cdr = (cur.Cdr != null) ? cur.Cdr.Cdr : null;
+            cur.Cdr = cur.Cdr.Cdr;
         }
 
         public bool Delete(T item)
