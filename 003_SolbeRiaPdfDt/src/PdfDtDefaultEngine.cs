@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using SolbeRia.PdfDt;
 
 namespace SolbeRia.PdfDt
 {
@@ -58,7 +57,6 @@ namespace SolbeRia.PdfDt
 
                 string outfilename = TargetFilename + ".txt";
                 StreamWriter sw = new StreamWriter(outfilename);
-                int nIteration = 0;
 
                 try
                 {
@@ -67,7 +65,6 @@ namespace SolbeRia.PdfDt
                         FileInfo fileInfo = new FileInfo(lpszFilename);
                         long currentFileSize = fileInfo.Length;
 
-                        nIteration++;
                         sw.WriteLine(lpszFilename);
 
                         for (int i = 0; i < totalSteps; i++)
@@ -120,7 +117,7 @@ namespace SolbeRia.PdfDt
         /// <returns></returns>
         public PdfDtEngineError GetLastError()
         {
-            return new PdfDtEngineError((int) PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Read_File);
+            return new PdfDtEngineError(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Read_File);
         }
 
         public List<String> FileNames { get; set; }

@@ -9,7 +9,6 @@
  */
 namespace SolbeRia.PdfDt
 {
-    using SolbeRia.PdfDt;
     using System;
     using System.Collections.Generic;
     using System.Reflection;
@@ -116,11 +115,11 @@ namespace SolbeRia.PdfDt
             // These starting values are overwritten by the switches below, and each switch also
             // builds the text logged under Options.
             PdfDtEngineLib.PdfDtProfile kProfile = PdfDtEngineLib.PdfDtProfile.Standard;
-            PdfDtEngineLib.PdfDtCompatibility kCompatbility = PdfDtEngineLib.PdfDtCompatibility.PdfA2u;
+            PdfDtEngineLib.PdfDtCompatibility kCompatibility = PdfDtEngineLib.PdfDtCompatibility.PdfA2u;
             bool bDoOcr = false;
             PdfDtEngineLib.PdfDtOcrLanguage kOcrLanguage = PdfDtEngineLib.PdfDtOcrLanguage.Undefined;
-            string msgCompat = "Profile: ";
-            string msgPDFType = "Compatibility: ";
+            string msgProfile = "Profile: ";
+            string msgCompatibility = "Compatibility: ";
             string msgOcr = "OCR: ";
 
             // Any profile value not listed falls back to Standard, so the library always receives
@@ -129,21 +128,21 @@ namespace SolbeRia.PdfDt
             {
                 case EngineEnums.Profiles.Standard:
                     kProfile = PdfDtEngineLib.PdfDtProfile.Standard;
-                    msgCompat += "Standard";
+                    msgProfile += "Standard";
                     break;
 
                 case EngineEnums.Profiles.Photo:
                     kProfile = PdfDtEngineLib.PdfDtProfile.Photo;
-                    msgCompat += "Photo";
+                    msgProfile += "Photo";
                     break;
 
                 case EngineEnums.Profiles.BW:
                     kProfile = PdfDtEngineLib.PdfDtProfile.BlackAndWhite;
-                    msgCompat += "BlackAndWhite";
+                    msgProfile += "BlackAndWhite";
                     break;
                 default:
                     kProfile = PdfDtEngineLib.PdfDtProfile.Standard;
-                    msgCompat += "Standard";
+                    msgProfile += "Standard";
                     break;
 
             }
@@ -153,17 +152,17 @@ namespace SolbeRia.PdfDt
             switch (this.Compatibility)
             {
                 case EngineEnums.Compats.PDF:
-                    kCompatbility = PdfDtEngineLib.PdfDtCompatibility.Pdf16;
-                    msgPDFType += "PDF";
+                    kCompatibility = PdfDtEngineLib.PdfDtCompatibility.Pdf16;
+                    msgCompatibility += "PDF";
                     break;
 
                 case EngineEnums.Compats.PDF_A:
-                    kCompatbility = PdfDtEngineLib.PdfDtCompatibility.PdfA2u;
-                    msgPDFType += "PDF_A";
+                    kCompatibility = PdfDtEngineLib.PdfDtCompatibility.PdfA2u;
+                    msgCompatibility += "PDF_A";
                     break;
                 default:
-                    kCompatbility = PdfDtEngineLib.PdfDtCompatibility.PdfA2u;
-                    msgPDFType += "PDF";
+                    kCompatibility = PdfDtEngineLib.PdfDtCompatibility.PdfA2u;
+                    msgCompatibility += "PDF";
                     break;
             }
 
@@ -226,8 +225,8 @@ namespace SolbeRia.PdfDt
             }
 
             log.Info("--------Options:--------------------------------");
-            log.Info(msgCompat);
-            log.Info(msgPDFType);
+            log.Info(msgProfile);
+            log.Info(msgCompatibility);
             log.Info(msgOcr);
             log.Info("------------------------------------------------");
 
@@ -236,7 +235,7 @@ namespace SolbeRia.PdfDt
             string[] fileNames = new string[FileNames.Count];
             PdfDtEngineLib.PdfDtCompressionOptions options = new PdfDtEngineLib.PdfDtCompressionOptions
             (
-              uiQuality, kProfile, kCompatbility,
+              uiQuality, kProfile, kCompatibility,
               bDoOcr, kOcrLanguage
             );
 
@@ -277,7 +276,7 @@ namespace SolbeRia.PdfDt
 
             if (this._errorCode != 0)
             {
-                msg = string.Format("File compression failed.");
+                msg = "File compression failed.";
                 log.Error(msg);
                 this._bOK = false;
             }
@@ -473,7 +472,7 @@ namespace SolbeRia.PdfDt
         {
             get
             {
-                return this.__ocr;
+                return this._ocr;
             }
 
             set
@@ -493,7 +492,7 @@ namespace SolbeRia.PdfDt
                         value = EngineEnums.OCRLanguages.English;
                     }
                 }
-                this.__ocr = value;
+                this._ocr = value;
             }
         }
 
@@ -557,7 +556,7 @@ namespace SolbeRia.PdfDt
         /// <summary>
         /// Backing field for OCR, so that the setter can remap Not_a_Language before storing it.
         /// </summary>
-        EngineEnums.OCRLanguages __ocr;
+        EngineEnums.OCRLanguages _ocr;
         /// <summary>
         /// Outcome of the current or last StartConversion, which that method returns.
         /// </summary>

@@ -8,7 +8,7 @@ namespace SolbeRia.PdfDt
     /// </summary>
     public class PdfDtFactory
     {
-        static IPdfDtEngine _pDFCompressorEngine;
+        static IPdfDtEngine _engine;
 
         /// <summary>
         /// Type of engine that is used. This property must be set immediately after application start, before any engine is used.
@@ -22,22 +22,22 @@ namespace SolbeRia.PdfDt
         {
             get
             {
-                if (_pDFCompressorEngine == null)
+                if (_engine == null)
                 {
                     switch (EngineType)
                     {
                         case PdfDtFactory.EngineTypes.DefaultEngine:
-                            _pDFCompressorEngine = new PdfDtDefaultEngine();
+                            _engine = new PdfDtDefaultEngine();
                             break;
                         case PdfDtFactory.EngineTypes.RealEngine:
-                            _pDFCompressorEngine = new PdfDtEngine();
+                            _engine = new PdfDtEngine();
                             break;
                         default:
                             break;
                     }
                 }
 
-                return _pDFCompressorEngine;
+                return _engine;
             }
         }
         /// <summary>
