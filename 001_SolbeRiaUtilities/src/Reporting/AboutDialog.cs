@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using SolbeRia.Utilities.Reporting;
 using SolbeRia.Utilities.Resources;
 using SolbeRia.Utilities.Registration;
 using SolbeRia.Utilities.Settings;

@@ -39,7 +39,7 @@ namespace SolbeRia.Utilities.UI
 		{
 			InitializeComponent();
 
-			if (Owner != null && Owner != null)
+			if (Owner != null)
 			{
 				Icon = Owner.Icon;
 			}
