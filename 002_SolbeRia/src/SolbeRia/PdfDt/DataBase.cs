@@ -42,13 +42,13 @@ namespace SolbeRia.PdfDt
             GxText.InitializeSystemText();
 
             _dictErrorMsg.Add(0, GxText.msgSuccess);
-            _dictErrorMsg.Add(-10, GxText.pdfEngineErr_InvalidParameter);
-            _dictErrorMsg.Add(-20, GxText.pdfEngineErr_ReadFile);
-            _dictErrorMsg.Add(-21, GxText.pdfEngineErr_WriteFile);
-            _dictErrorMsg.Add(-22, GxText.pdfEngineErr_UnsupportedFile);
-            _dictErrorMsg.Add(-23, GxText.pdfEngineErr_UnsupportedImage);
-            _dictErrorMsg.Add(-24, GxText.pdfEngineErr_OCR);
-            _dictErrorMsg.Add(-500, GxText.pdfEngineErr_Fatal);
+            _dictErrorMsg.Add(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Invalid_Parameter, GxText.pdfEngineErr_InvalidParameter);
+            _dictErrorMsg.Add(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Read_File, GxText.pdfEngineErr_ReadFile);
+            _dictErrorMsg.Add(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Write_File, GxText.pdfEngineErr_WriteFile);
+            _dictErrorMsg.Add(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Unsupported_Filetype, GxText.pdfEngineErr_UnsupportedFile);
+            _dictErrorMsg.Add(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Unsupported_Image, GxText.pdfEngineErr_UnsupportedImage);
+            _dictErrorMsg.Add(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Ocr, GxText.pdfEngineErr_OCR);
+            _dictErrorMsg.Add(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Fatal, GxText.pdfEngineErr_Fatal);
             _dictErrorMsg.Add(-262162, GxText.pdfEngineErr_InvalidIccProfile);
             _dictErrorMsg.Add(-262454, GxText.pdfEngineErr_CorruptPdf_FailureRecode);
             _dictErrorMsg.Add(-262478, GxText.pdfEngineErr_CorruptPdf_InvalidXmp);
@@ -372,7 +372,7 @@ namespace SolbeRia.PdfDt
 
             // echter Schreibfehler von PdfDt
 
-            if (err.RawErrorCode == -21)
+            if (err.RawErrorCode == PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Write_File)
             {
                 // item was processed, so index 0 is fine
                 return this.Input.ResultFile.TargetFileName;

@@ -93,94 +93,94 @@ namespace SolbeRia.PdfDt
                                             "PDFENGINE_ERR_FATAL_EFFECT",
                                             "PDFENGINE_ERR_FATAL_CAUSE",
                                             "PDFENGINE_ERR_FATAL_REPAIR",
-                                            -500);
-            pdfEngineErr_InvalidParameter = new GxText("PDFENGINE_ERR_INVALID_PARAMETER", -10);
+                                            PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Fatal);
+            pdfEngineErr_InvalidParameter = new GxText("PDFENGINE_ERR_INVALID_PARAMETER", PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Invalid_Parameter);
             pdfEngineErr_OCR = new GxText("PDFENGINE_ERR_OCR",
                                           "PDFENGINE_ERR_GENERIC_OCR_EFFECT",
                                           "PDFENGINE_ERR_GENERIC_OCR_CAUSE",
                                           "PDFENGINE_ERR_GENERIC_OCR_REPAIR",
-                                          -24);
+                                          PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Ocr);
             pdfEngineErr_ReadFile = new GxText("PDFENGINE_ERR_READ_FILE",
                                             "PDFENGINE_ERR_READ_FILE_EFFECT",
                                             "PDFENGINE_ERR_READ_FILE_CAUSE",
                                             "PDFENGINE_ERR_READ_FILE_REPAIR",
-                                            -20);
-            pdfEngineErr_WriteFile = new GxText("PDFENGINE_ERR_WRITE_FILE", -21);
+                                            PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Read_File);
+            pdfEngineErr_WriteFile = new GxText("PDFENGINE_ERR_WRITE_FILE", PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Write_File);
             pdfEngineErr_UnsupportedFile = new GxText("PDFENGINE_ERR_UNSUPPORTED_FILETYPE",
                                                       "PDFENGINE_ERR_UNSUPPORTED_FILETYPE_EFFECT",
                                                       "PDFENGINE_ERR_UNSUPPORTED_FILETYPE_CAUSE",
                                                       "PDFENGINE_ERR_UNSUPPORTED_FILETYPE_REPAIR",
-                                                      -22);
+                                                      PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Unsupported_Filetype);
             pdfEngineErr_UnsupportedFiletype = new GxText("PDFENGINE_ERR_UNSUPPORTED_FILETYPE",
                                                           "PDFENGINE_ERR_UNSUPPORTED_FILETYPE_EFFECT",
                                                           "PDFENGINE_ERR_UNSUPPORTED_FILETYPE_CAUSE",
                                                           "PDFENGINE_ERR_UNSUPPORTED_FILETYPE_REPAIR",
-                                                          -20);
+                                                          PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_ImageLibUnsupportedFiletype);
             pdfEngineErr_UnsupportedImage = new GxText("PDFENGINE_ERR_UNSUPPORTED_IMAGE",
                                                        "PDFENGINE_ERR_UNSUPPORTED_IMAGE_EFFECT",
                                                        "PDFENGINE_ERR_UNSUPPORTED_IMAGE_CAUSE",
                                                        "PDFENGINE_ERR_UNSUPPORTED_IMAGE_REPAIR",
-                                                       -23);
+                                                       PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Unsupported_Image);
             pdfEngineErr_InvalidIccProfile = new GxText("PDFENGINE_ERR_INVALID_ICC",
                                                         "PDFENGINE_ERR_INVALID_ICC_EFFECT",
                                                         "PDFENGINE_ERR_INVALID_ICC_CAUSE",
                                                         "PDFENGINE_ERR_INVALID_ICC_REPAIR",
-                                                        -18);
+                                                        PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_PdfLibInvalidIcc);
             pdfEngineErr_UnsupportedColorspace = new GxText("PDFENGINE_ERR_UNSUPPORTED_COLORSPACE",
                                                             "PDFENGINE_ERR_UNSUPPORTED_COLORSPACE_EFFECT",
                                                             "PDFENGINE_ERR_UNSUPPORTED_COLORSPACE_CAUSE",
                                                             "PDFENGINE_ERR_UNSUPPORTED_COLORSPACE_REPAIR",
-                                                            -55);
+                                                            PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_ImageLibUnsupportedColorspace);
             pdfEngineErr_UnsupportedTiling = new GxText("PDFENGINE_ERR_UNSUPPORTED_TILING",
                                                         "PDFENGINE_ERR_UNSUPPORTED_TILING_EFFECT",
                                                         "PDFENGINE_ERR_UNSUPPORTED_TILING_CAUSE",
                                                         "PDFENGINE_ERR_UNSUPPORTED_TILING_REPAIR",
-                                                        -54);
+                                                        PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_ImageLibUnsupportedTiling);
             pdfEngineErr_UnsupportedCompression = new GxText("PDFENGINE_ERR_UNSUPPORTED_COMPRESSION",
                                                              "PDFENGINE_ERR_UNSUPPORTED_COMPRESSION_EFFECT",
                                                              "PDFENGINE_ERR_UNSUPPORTED_COMPRESSION_CAUSE",
                                                              "PDFENGINE_ERR_UNSUPPORTED_COMPRESSION_REPAIR",
-                                                             -52);
+                                                             PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_ImageLibUnsupportedCompression);
             pdfEngineErr_UnsupportedNonInterleaved = new GxText("PDFENGINE_ERR_UNSUPPORTED_NONINTERLEAVED",
                                                                 "PDFENGINE_ERR_UNSUPPORTED_NONINTERLEAVED_EFFECT",
                                                                 "PDFENGINE_ERR_UNSUPPORTED_NONINTERLEAVED_CAUSE",
                                                                 "PDFENGINE_ERR_UNSUPPORTED_NONINTERLEAVED_REPAIR",
-                                                                -53);
+                                                                PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_ImageLibUnsupportedNonInterleaved);
             pdfEngineErr_UnsupportedSpp = new GxText("PDFENGINE_ERR_UNSUPPORTED_SPP",
                                                      "PDFENGINE_ERR_UNSUPPORTED_SPP_EFFECT",
                                                      "PDFENGINE_ERR_UNSUPPORTED_SPP_CAUSE",
                                                      "PDFENGINE_ERR_UNSUPPORTED_SPP_REPAIR",
-                                                     -56);
+                                                     PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_ImageLibUnsupportedSpp);
             pdfEngineErr_UnsupportedBps = new GxText("PDFENGINE_ERR_UNSUPPORTED_BPS",
                                                      "PDFENGINE_ERR_UNSUPPORTED_BPS_EFFECT",
                                                      "PDFENGINE_ERR_UNSUPPORTED_BPS_CAUSE",
                                                      "PDFENGINE_ERR_UNSUPPORTED_BPS_REPAIR",
-                                                     -57);
+                                                     PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_ImageLibUnsupportedBps);
             pdfEngineErr_CorruptPdf_FailureRecode = new GxText("PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF",
                                                                "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_EFFECT",
                                                                "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_CAUSE",
                                                                "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_REPAIR",
-                                                               -310);
+                                                               PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_PdfLibFailureRecode);
             pdfEngineErr_CorruptPdf_InvalidXmp = new GxText( "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF",
                                                              "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_EFFECT",
                                                              "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_CAUSE",
                                                              "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_REPAIR",
-                                                                -334);
+                                                                PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_PdfLibInvalidXmp);
             pdfEngineErr_CorruptPdf_InvalidRdf = new GxText("PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF",
                                                             "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_EFFECT",
                                                             "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_CAUSE",
                                                             "PDFENGINE_ERR_UNSUPPORTED_CORRUPTPDF_REPAIR",
-                                                              -338);
+                                                              PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_PdfLibInvalidRdf);
             fileSyntaxError = new GxText("PDFENGINE_ERR_FILENAMESYNTAX",
                                          "PDFENGINE_ERR_FILENAMESYNTAX_EFFECT",
                                          "PDFENGINE_ERR_FILENAMESYNTAX_CAUSE",
                                          "PDFENGINE_ERR_FILENAMESYNTAX_REPAIR",
-                                         -2222);
+                                         PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_FileNameSyntax);
             fileInInputListError = new GxText("PDFENGINE_ERR_FILEININPUTLIST",
                                               "PDFENGINE_ERR_FILENAMESYNTAX_EFFECT",
                                               "PDFENGINE_ERR_FILEININPUTLIST_CAUSE",
                                               "PDFENGINE_ERR_FILEININPUTLIST_REPAIR",
-                                              -2223);
+                                              PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_FileNameInInputList);
             fileCountLabel = new GxText("LABEL_INPUTFOLDER");
             fileProgressText = new GxText("LABEL_PROGRESSTEXT");
             folderSelectDescription = new GxText("MSG_FOLDERSELECT_DESC");
