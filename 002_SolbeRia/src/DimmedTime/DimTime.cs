@@ -43,8 +43,7 @@ namespace DimmedTime
  
         private string GetDarkString()
         {
-            string tmp = string.Format("{0:00}:{1:00}:{2:00}", _hour, _minute, _second);
-            return tmp;
+            return string.Format("{0:00}:{1:00}:{2:00}", _hour, _minute, _second);
         }
 
         private string GetLightString()
@@ -55,31 +54,31 @@ namespace DimmedTime
             {
                 if (_second == 0)
                 {
-                    tmp = string.Format("00:00:00");
+                    tmp = "00:00:00";
                 }
                 else if (_second < 10)
                 {
-                    tmp = string.Format("00:00:0");
+                    tmp = "00:00:0";
                 }
                 else
                 {
-                    tmp = string.Format("00:00:");
+                    tmp = "00:00:";
                 }
             }
             else if (_hour == 0)
             {
                 if (_minute < 10)
                 {
-                    tmp = string.Format("00:0");
+                    tmp = "00:0";
                 }
                 else
                 {
-                    tmp = string.Format("00:");
+                    tmp = "00:";
                 }
             }
             else if (_hour < 10)
             {
-                tmp = string.Format("0");
+                tmp = "0";
             }
             else
             {

@@ -314,12 +314,12 @@ namespace SolbeRia.PdfDt
         {
             int retValue = 0;
 
-            bool firstIsDB = fileName.StartsWith(":");
+            bool firstIsColon = fileName.StartsWith(":");
 
-            int indexLastDB = fileName.LastIndexOf(":");
+            int indexLastColon = fileName.LastIndexOf(":");
 
-            if (indexLastDB > 1
-                || firstIsDB
+            if (indexLastColon > 1
+                || firstIsColon
                 || fileName.Contains("*")
                 || fileName.Contains("?")
                 || fileName.Contains("<")

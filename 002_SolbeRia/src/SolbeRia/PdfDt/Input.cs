@@ -10,7 +10,7 @@ namespace SolbeRia.PdfDt
     {
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        private PageCountDelegate _GetPageCount;
+        private PageCountDelegate _getPageCount;
 
 
         public Input()
@@ -152,7 +152,7 @@ namespace SolbeRia.PdfDt
 
         public Input(PageCountDelegate pageCount)
         {
-            _GetPageCount = pageCount;
+            _getPageCount = pageCount;
             Folder = "";
             Files = new List<FileBase>();
             SupportedExtensionList = new List<string>();
@@ -172,7 +172,7 @@ namespace SolbeRia.PdfDt
             }
         }
 
-        private int GetmaxID()
+        private int GetMaxID()
         {
             int id = 0;
             foreach (FileBase fileBase in Files)
@@ -291,9 +291,9 @@ namespace SolbeRia.PdfDt
             {
                 return true;
             }
-            int maxId = GetmaxID() + 1;
+            int maxId = GetMaxID() + 1;
             Folder = Path.GetDirectoryName(fileName);
-            int pageCount = _GetPageCount(fileName);
+            int pageCount = _getPageCount(fileName);
             FileBase fileBase = new FileBase(maxId, fileName, GetExtensionIndexFromFile(fileName),pageCount);
             Files.Add(fileBase);
             return result;
@@ -308,7 +308,7 @@ namespace SolbeRia.PdfDt
                 return false;
             }
 
-            int maxId = GetmaxID() + 1;
+            int maxId = GetMaxID() + 1;
             int index = Files.Count;
             Folder = folderName;
 
@@ -321,7 +321,7 @@ namespace SolbeRia.PdfDt
                     {
                         continue;
                     }
-                    int pageCount = _GetPageCount(fileName);
+                    int pageCount = _getPageCount(fileName);
                     FileBase fileBase = new FileBase(maxId++, fileName, GetExtensionIndexFromFile(fileName),pageCount);
                     if (ResultFile.TargetFileName == fileName) 
                     {

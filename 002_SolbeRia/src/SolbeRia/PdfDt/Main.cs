@@ -141,7 +141,7 @@ namespace SolbeRia.PdfDt
         /// nothing was checked then, which is how GUI2StateEvent detects the step from an empty
         /// selection to a non-empty one.
         /// </summary>
-        private object _tag;
+        private object _firstSelected;
         private DataBase _dataBase;
         private ListViewColumnSorter _lvwColumnSorter;
         /// <summary>
@@ -289,7 +289,8 @@ namespace SolbeRia.PdfDt
                 // files' count and size.
                 ShowContextMenuFormLayout();
                 log.Info("     Start conversion");
-                // With _tag still null and a checked file present, B_AddFile yields ChangeFSL.
+                // With _firstSelected still null and a checked file present, B_AddFile yields
+                // ChangeFSL.
                 // That moves SelectedEmpty to SelectedNotEmpty, where the Start transition is
                 // registered.
                 GUI2StateEvent(GUICommand.B_AddFile, 0L);
@@ -449,7 +450,8 @@ namespace SolbeRia.PdfDt
                     _guiErrorLog.ShowErrorText(GxText.msgEntryMovedTop, GUIErrorLog.IconIndex.Icon_Message);
                 }
             }
-            // B_MoveUp maps to no state command, but the call still refreshes the counts and _tag.
+            // B_MoveUp maps to no state command, but the call still refreshes the counts and
+            // _firstSelected.
             GUI2StateEvent(GUICommand.B_MoveUp, 0L);
         }
 
@@ -2206,7 +2208,7 @@ namespace SolbeRia.PdfDt
             StateCommand command = StateCommand.Void;
             // When nothing was checked before and nothing is checked now, the call ends here.
             // Check marks are not copied and the labels are not refreshed.
-            if (_tag == null && firstSelected == null)
+            if (_firstSelected == null && firstSelected == null)
             {
                 return StateCommand.Void;
             }
@@ -2251,7 +2253,7 @@ namespace SolbeRia.PdfDt
                 case GUICommand.L_DragDrop:
                     // ChangeFSL is sent only when the previous call saw nothing checked. Adding
                     // files to a non-empty selection sends Void.
-                    if (_tag == null)
+                    if (_firstSelected == null)
                     {
                         command = StateCommand.ChangeFSL;
                     }
@@ -2262,7 +2264,7 @@ namespace SolbeRia.PdfDt
                 // When files were already checked, a new check re-validates the target path
                 // instead of signalling a first selection.
                 case GUICommand.L_Check:
-                    if (_tag == null)
+                    if (_firstSelected == null)
                     {
                         command = StateCommand.ChangeFSL;
                     }
@@ -2277,9 +2279,9 @@ namespace SolbeRia.PdfDt
                     break;
             }
 
-            // _tag is updated before the transition, so the next call compares against this call's
-            // first checked row.
-            _tag = firstSelected;
+            // _firstSelected is updated before the transition, so the next call compares against this
+            // call's first checked row.
+            _firstSelected = firstSelected;
             // A result size of 0 clears the result labels. The nonzero values passed by sort, move
             // and text changes leave them as they are.
             UpdateCountAndSize(resultSize);
@@ -3610,7 +3612,7 @@ namespace SolbeRia.PdfDt
 
         /// <summary>
         /// Returns the Tag of the first checked row, or null when no row is checked. GUI2StateEvent
-        /// compares this with _tag to detect the first check.
+        /// compares this with _firstSelected to detect the first check.
         /// </summary>
         private object GetFirstSelected()
         {

@@ -6,7 +6,7 @@ namespace SolbeRia.PdfDt
     public class StatusInfoControl
     {
         public GxText InfoText { get; set; }
-        public GUIErrorLog GUIErorLog { get; set; }
+        public GUIErrorLog GUIErrorLog { get; set; }
 
         public GUIErrorLog.IconIndex MessageIcon { get; set; }
 
@@ -23,7 +23,7 @@ namespace SolbeRia.PdfDt
             control.MouseLeave += control_MouseLeave;
         }
 
-        public StatusInfoControl(Control control, GxText infoText, GUIErrorLog guiErorLog, GUIErrorLog.IconIndex messageIcon = GUIErrorLog.IconIndex.Icon_Help)
+        public StatusInfoControl(Control control, GxText infoText, GUIErrorLog guiErrorLog, GUIErrorLog.IconIndex messageIcon = GUIErrorLog.IconIndex.Icon_Help)
         {
             if (control == null)
             {
@@ -31,7 +31,7 @@ namespace SolbeRia.PdfDt
             }
 
             MessageIcon = messageIcon;
-            GUIErorLog = guiErorLog;
+            GUIErrorLog = guiErrorLog;
 
             InfoText = infoText;
 
@@ -50,17 +50,17 @@ namespace SolbeRia.PdfDt
 
         void control_MouseEnter(object sender, EventArgs e)
         {
-            if (InfoText != null && GUIErorLog != null)
+            if (InfoText != null && GUIErrorLog != null)
             {
-                GUIErorLog.ShowErrorTextNonPermanent(InfoText, MessageIcon);
+                GUIErrorLog.ShowErrorTextNonPermanent(InfoText, MessageIcon);
             }
         }
 
         void control_MouseLeave(object sender, EventArgs e)
         {
-            if (GUIErorLog != null)
+            if (GUIErrorLog != null)
             {
-                GUIErorLog.ShowLastErrorText();
+                GUIErrorLog.ShowLastErrorText();
             }
         }
     }
