@@ -126,6 +126,7 @@ int PDFDT_CompressFiles(const uint16_t **inputFiles, uint32_t count, const uint1
     int result = ERROR_OK;
     uint32_t i;
     (void)options;
+    if (count == 0) { free(output); return ERROR_READ_FILE; }
     for (i = 0; i < count; i++) {
         char *input = utf8(inputFiles[i]);
         int same = input && output && strcmp(input, output) == 0;

@@ -109,6 +109,12 @@ namespace SolbeRia.Tests
             Assert.False(engine.StartConversion(0));
             Assert.Equal(PdfDtEngineError.PdfDtErrorCode.cPDFDT_Error_Write_File, engine.GetLastError().RawErrorCode);
 
+            engine.FileNames = new List<string> { Path.Combine(dir, "gone.jpg") };
+            engine.TargetFilename = Path.Combine(dir, "m.pdf");
+            Assert.False(engine.StartConversion(0));
+            Assert.Equal(-20, engine.GetLastError().RawErrorCode);
+            Assert.False(File.Exists(engine.TargetFilename));
+
             engine.FileNames = new List<string>();
             Assert.False(engine.StartConversion(0));
             Assert.Equal(-20, engine.GetLastError().RawErrorCode);
