@@ -139,6 +139,19 @@ namespace SolbeRia.Tests
                 MainWindow.Raise(list, "OnColumnClick", new ColumnClickEventArgs(2));
                 Assert.Equal(new[] { "big.pdf", "mid.bmp", "small.jpg" }, window.Column(1));
                 Assert.Equal(new[] { "big.pdf", "mid.bmp", "small.jpg" }, ((DataBase)window.Field("_dataBase")).Input.GetFileNames());
+
+                // With more than 16 rows, every rebuild still shows DataBase's order.
+                string many = TestFiles.NewFolder();
+                for (int i = 10; i < 30; i++)
+                {
+                    TestFiles.Write(many, i + ".pdf", 10);
+                }
+                MainWindow.Raise(list, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { many }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                DataBase dataBase = (DataBase)window.Field("_dataBase");
+                Assert.Equal<object>(dataBase.Input.GetFiles(), list.Items.Cast<ListViewItem>().Select(i => i.Tag));
+                list.Items[0].Selected = true;
+                window.Click("buttonMoveDown");
+                Assert.Equal<object>(dataBase.Input.GetFiles(), list.Items.Cast<ListViewItem>().Select(i => i.Tag));
             }
         }
 

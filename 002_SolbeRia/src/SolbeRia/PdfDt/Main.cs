@@ -2802,10 +2802,12 @@ namespace SolbeRia.PdfDt
                 _lvwColumnSorter.SortColumn = e.Column;
                 _lvwColumnSorter.Order = SortOrder.Ascending;
             }
+            listView.ListViewItemSorter = _lvwColumnSorter;
             listView.Sort();
             // ReorderDataBase must run before FillListView, because the rebuild reads DataBase's
-            // order.
+            // order. The sorter is then taken off, so that a rebuild adds the rows unsorted.
             ReorderDataBase();
+            listView.ListViewItemSorter = null;
             FillListView(_dataBase.Input.GetFiles());
             listView.Invalidate();
             listView.Update();
@@ -3360,7 +3362,6 @@ namespace SolbeRia.PdfDt
             listView.RowDropCallback = new ListViewCustomReorder.ListViewDragDrop.ListViewRowDragDrop(RowDropCallback);
             bool listViewDefined = DefineListView();
             _lvwColumnSorter = new ListViewColumnSorter();
-            listView.ListViewItemSorter = _lvwColumnSorter;
             _guiErrorLog.OutputLabel = officeStatusStrip1;
             if (listViewDefined)
             {
