@@ -138,7 +138,8 @@ namespace SolbeRia.Tests
                 Assert.Equal(new[] { "small.jpg", "mid.bmp", "big.pdf" }, window.Column(1));
                 MainWindow.Raise(list, "OnColumnClick", new ColumnClickEventArgs(2));
                 Assert.Equal(new[] { "big.pdf", "mid.bmp", "small.jpg" }, window.Column(1));
-                Assert.Equal(new[] { "big.pdf", "mid.bmp", "small.jpg" }, ((DataBase)window.Field("_dataBase")).Input.GetFileNames());
+                DataBase dataBase = (DataBase)window.Field("_dataBase");
+                Assert.Equal(new[] { "big.pdf", "mid.bmp", "small.jpg" }, dataBase.Input.GetFileNames());
 
                 // With more than 16 rows, every rebuild still shows DataBase's order.
                 string many = TestFiles.NewFolder();
@@ -147,7 +148,6 @@ namespace SolbeRia.Tests
                     TestFiles.Write(many, i + ".pdf", 10);
                 }
                 MainWindow.Raise(list, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { many }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-                DataBase dataBase = (DataBase)window.Field("_dataBase");
                 Assert.Equal<object>(dataBase.Input.GetFiles(), list.Items.Cast<ListViewItem>().Select(i => i.Tag));
                 list.Items[0].Selected = true;
                 window.Click("buttonMoveDown");
